@@ -1,0 +1,69 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Polls every 0.2 s and hides child 0 when it is outside the camera frustum or beyond the far LOD
+/// threshold.
+/// </summary>
+[ExecuteInEditMode]
+public class Occlusion : MonoBehaviour {
+	
+	private Transform myTransform;
+	private Transform cameraTransform;
+	private GameObject myGameObject;
+	private RaycastHit hit;
+
+	void Awake(){
+		// The first child must exist and carry a MeshRenderer, because the visibility test reads
+		// that renderer's bounds.
+		myTransform = transform.GetChild (0);
+		myGameObject = myTransform.gameObject;
+		cameraTransform = Camera.main.transform;
+	}
+
+	public bool checkVisible(){
+		if (!cameraTransform) {
+			cameraTransform = Camera.main.transform;
+		}
+
+		var planes = GeometryUtility.CalculateFrustumPlanes(Camera.main);
+		if (GeometryUtility.TestPlanesAABB(planes, myGameObject.GetComponent<MeshRenderer>().bounds)) {
+			return true;
+		}
+
+		return false;
+	}
+
+	void Start(){
+		StartCoroutine ("LODLoad");
+	}
+
+	void OnEnable(){
+		StartCoroutine ("LODLoad");
+	}
+
+	void OnDisable(){
+		StopAllCoroutines ();
+	}
+
+	IEnumerator LODLoad(){
+		while(true){
+
+			if (checkVisible()) {
+				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], LODSettings.lodDistances[1])){
+					if(myGameObject.activeSelf == false)
+						myGameObject.SetActive(true);
+				} else {
+					myGameObject.SetActive(false);
+				}
+			} else if (myGameObject.activeSelf ==  true) {
+				myGameObject.SetActive(false);
+			}
+
+			yield return new WaitForSeconds (.2f);
+			
+		}
+
+	}
+
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Like Occlusion, but the frustum test uses this object's own Collider bounds, which stay on this
+/// object while child 0 is hidden.
+/// </summary>
+[ExecuteInEditMode]
+public class OcclusionForCollider : MonoBehaviour {
+	
+	private Transform myTransform;
+	private Transform cameraTransform;
+	private GameObject myGameObject;
+	private RaycastHit hit;
+
+	void Awake(){
+		myTransform = transform;
+		// This is the child that gets toggled. The parent must hold the Collider.
+		myGameObject = myTransform.GetChild (0).gameObject;
+		cameraTransform = Camera.main.transform;
+	}
+
+	public bool checkVisible(){
+		if (!cameraTransform) {
+			cameraTransform = Camera.main.transform;
+		}
+
+		var planes = GeometryUtility.CalculateFrustumPlanes(Camera.main);
+		if (GeometryUtility.TestPlanesAABB(planes, myTransform.GetComponent<Collider>().bounds)) {
+			return true;
+		}
+
+		return false;
+	}
+
+	void Start(){
+		StartCoroutine ("LODLoad");
+	}
+
+	void OnEnable(){
+		StartCoroutine ("LODLoad");
+	}
+
+	void OnDisable(){
+		StopAllCoroutines ();
+	}
+
+	IEnumerator LODLoad(){
+		while(true){
+		
+			if (checkVisible()) {
+				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], LODSettings.lodDistances[1])){
+					if(myGameObject.activeSelf == false)
+						myGameObject.SetActive(true);
+				} else {
+					myGameObject.SetActive(false);
+				}
+			} else if (myGameObject.activeSelf ==  true) {
+				myGameObject.SetActive(false);
+			}
+			
+			yield return new WaitForSeconds (.2f);
+			
+		}
+		
+	}
+	
+}
