@@ -17,7 +17,7 @@ public class Item : MonoBehaviour {
 
 	public enum ItemType
 	{
-		weapon,
+		primary,
 		bullets,
 		spetial,
 		head,

@@ -63,7 +63,7 @@ public class LoadingScreen : MonoBehaviour
 	}
 	void ChangeAdvice()
 	{	
-		if (localisationClass.currentLanguage == Language.Russian) {
+		if (localisationClass.currentLanguage == Language.russian) {
 			advice.text = ruAdvice [Random.Range (0, ruAdvice.Length - 1)];
 		} else {
 			advice.text = engAdvice [Random.Range (0, engAdvice.Length - 1)];

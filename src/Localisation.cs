@@ -50,6 +50,7 @@ public class Localisation : MonoBehaviour {
 		} else {
 			currentLanguage = Language.english;
 		}
+		Settings.language = value;
 
 		if (save) {
 			SaveLanguage(value);

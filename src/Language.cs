@@ -1,0 +1,7 @@
+/// <summary>
+/// Язык интерфейса, выбранный в Localisation.
+/// </summary>
+public enum Language {
+	russian,
+	english
+}
