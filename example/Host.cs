@@ -55,13 +55,13 @@ public static class Host
 				Frame();
 				return true;
 			case "click":
-				var button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == rest && b.enabled);
+				var button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => Named(b, rest) && b.enabled);
 				if (button == null) GUI.Click(rest);
 				else if (button.interactable) button.onClick.Invoke();
 				Frame();
 				return true;
 			case "tap":
-				var touch = Object.FindObjectsOfType<TouchButton>().FirstOrDefault(b => b.name == rest);
+				var touch = Object.FindObjectsOfType<TouchButton>().FirstOrDefault(b => Named(b, rest));
 				if (touch == null) return false;
 				touch.OnPointerDown(new PointerEventData());
 				Frame();
@@ -79,6 +79,15 @@ public static class Host
 				return true;
 		}
 		return false;
+	}
+
+	// NAME, NAME(Clone), or PARENT/NAME for either.
+	static bool Named(Component c, string name)
+	{
+		int cut = name.LastIndexOf('/');
+		if (cut >= 0 && (c.transform.parent == null || c.transform.parent.name != name.Substring(0, cut))) return false;
+		name = name.Substring(cut + 1);
+		return c.name == name || c.name == name + "(Clone)";
 	}
 
 	/// <summary>The active scenes, each active Text, each active filled Image, and what OnGUI drew.</summary>

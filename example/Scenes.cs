@@ -14,6 +14,8 @@ public static partial class Scenes
 	{
 		Engine.Reset();
 		Engine.RegisterScene(1, "MainMenu", MainMenu);
+		Engine.RegisterScene(2, "Loading", LoadingScreen);
+		Engine.RegisterScene(3, "Level", Level);
 	}
 
 	// ---- Scene 1: the main menu ----
@@ -25,9 +27,9 @@ public static partial class Scenes
 		var eventSystem = new GameObject("EventSystem").AddComponent<EventSystem>();
 		var menu = new GameObject("Menu").AddComponent<Menu>();
 		menu.eventSystem = eventSystem;
-		Button("Play", canvas, menu.Play, 1);
-		Button("Exit", canvas, menu.Exit, 2);
-		Button("ClearProgress", canvas, menu.ClearProgress, 3);
+		// A button that is clicked becomes the selected one.
+		foreach (var button in new[] { Button("Play", canvas, menu.Play, 1), Button("Exit", canvas, menu.Exit, 2), Button("ClearProgress", canvas, menu.ClearProgress, 3) })
+			button.onClick.AddListener(() => menu.ChangeFirstSelected(button.transform));
 		Fade(canvas);
 		var theme = new GameObject("MainMenuTheme", typeof(AudioSource), typeof(DontDestroyOnLoad)).GetComponent<AudioSource>();
 		theme.clip = new AudioClip("MainMenuTheme", 120);

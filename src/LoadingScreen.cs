@@ -64,9 +64,9 @@ public class LoadingScreen : MonoBehaviour
 	void ChangeAdvice()
 	{	
 		if (localisationClass.currentLanguage == Language.russian) {
-			advice.text = ruAdvice [Random.Range (0, ruAdvice.Length - 1)];
+			advice.text = ruAdvice [Random.Range (0, ruAdvice.Length)];
 		} else {
-			advice.text = engAdvice [Random.Range (0, engAdvice.Length - 1)];
+			advice.text = engAdvice [Random.Range (0, engAdvice.Length)];
 		}
 		savedLanguage = localisationClass.currentLanguage;
 		// Reschedules itself every adviceTime seconds; the fade-out begins one second before the

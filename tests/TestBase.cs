@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -9,8 +11,17 @@ using Object = UnityEngine.Object;
 // Each test starts the example afresh at a scene, as a player would start the program.
 public abstract class TestBase
 {
+	// The scripts' statics as a new process starts them, put back before each test.
+	static readonly (FieldInfo, object)[] Statics = typeof(Inventory).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic); })
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.Select(f => (f, f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null))).ToArray();
+
 	protected static void Start(string scene, SystemLanguage language = SystemLanguage.English, Action prefs = null)
 	{
+		foreach (var (field, value) in Statics)
+			field.SetValue(null, value is Array a ? a.Clone() : value);
 		Application.systemLanguage = language;
 		Scenes.Setup();
 		prefs?.Invoke();
@@ -23,6 +34,10 @@ public abstract class TestBase
 	}
 
 	protected static T Find<T>() where T : class => Object.FindObjectOfType<T>();
+
+	protected static GameObject Obj(string name) => GameObject.Find(name);
+
+	protected static string Scene => string.Join(",", Engine.LoadedSceneNames);
 
 	protected static string Text(string name) => Object.FindObjectsOfType<UnityEngine.UI.Text>().FirstOrDefault(t => t.name == name)?.text;
 }

@@ -82,7 +82,7 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		[NonSerialized] List<AnimationState> states = new List<AnimationState>();
 
-		internal override void CopyState(Component source)
+		internal override void CopyState(Component source, Func<Object, Object> remap)
 		{
 			states = ((Animation)source).states.Select(s => new AnimationState { name = s.name, clip = s.clip, layer = s.layer, wrapMode = s.wrapMode, speed = s.speed }).ToList();
 		}

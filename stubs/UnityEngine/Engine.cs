@@ -278,7 +278,7 @@ namespace UnityEngine
 			{
 				foreach (var f in SerializedFields(pair.Key.GetType()))
 					f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
-				((Component)pair.Value).CopyState((Component)pair.Key);
+				((Component)pair.Value).CopyState((Component)pair.Key, o => (Object)Remap(o, map));
 			}
 			if (parent != null) copy.transform.SetParent(parent, false);
 			else if (placed) { copy.transform.position = position; copy.transform.rotation = rotation; }

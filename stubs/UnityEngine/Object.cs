@@ -90,7 +90,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c));
-		public T[] GetComponentsInChildren<T>() => Engine.Subtree(this).Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Engine.Subtree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
@@ -140,11 +140,11 @@ namespace UnityEngine
 		public string tag { get => go.tag; set => go.tag = value; }
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) => go.SendMessageUpwards(methodName, null, options);
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessageUpwards(methodName, value, options);
 		// Engine components with state that a field copy would share.
-		internal virtual void CopyState(Component source) { }
+		internal virtual void CopyState(Component source, Func<Object, Object> remap) { }
 	}
 
 	public class Behaviour : Component

@@ -11,6 +11,13 @@ namespace UnityEngine.Events
 		public void AddListener(Action call) => listeners.Add(call);
 		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke() { foreach (var l in listeners.ToList()) l(); }
+
+		// A clone's listeners call the clone's copies of their targets, as a scene's persistent calls would.
+		internal void CopyFrom(UnityEvent source, Func<Object, Object> remap)
+		{
+			foreach (var l in source.listeners)
+				listeners.Add(l.Target is Object o && remap(o) != o ? (Action)Delegate.CreateDelegate(typeof(Action), remap(o), l.Method) : l);
+		}
 	}
 }
 
@@ -61,6 +68,7 @@ namespace UnityEngine.UI
 	{
 		public class ButtonClickedEvent : Events.UnityEvent { }
 		[NonSerialized] public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		internal override void CopyState(Component source, Func<Object, Object> remap) => onClick.CopyFrom(((Button)source).onClick, remap);
 	}
 }
 
