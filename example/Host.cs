@@ -47,6 +47,7 @@ public static class Host
 				Input.Press(rest);
 				Frame();
 				Frame();
+				Frame();
 				return true;
 			case "axis":
 				int cut = rest.LastIndexOf(' ');
@@ -96,7 +97,12 @@ public static class Host
 		var sb = new StringBuilder();
 		sb.AppendLine($"-- {Time.time.ToString("F2", CultureInfo.InvariantCulture)} s -- scenes: {string.Join(", ", Engine.LoadedSceneNames)}");
 		foreach (var t in Object.FindObjectsOfType<Text>().Where(t => t.enabled))
-			sb.AppendLine($"{t.name}: {t.text.Replace("\n", " | ")}");
+		{
+			// A card's text is named with the grid that holds the card.
+			var card = t.transform.parent;
+			string where = card != null && card.GetComponent<Item>() && card.parent != null ? card.parent.name + "/" : "";
+			sb.AppendLine($"{where}{t.name}: {t.text.Replace("\n", " | ")}");
+		}
 		foreach (var i in Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.type == Image.Type.Filled))
 			sb.AppendLine($"{i.name}: {i.fillAmount.ToString("F2", CultureInfo.InvariantCulture)}");
 		GUI.Drawn last = null;

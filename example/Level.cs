@@ -35,6 +35,7 @@ public static partial class Scenes
 		input.pauseButton = Touch("Pause"); input.firstSlotButton = Touch("Slot1"); input.secondSlotButton = Touch("Slot2");
 		input.thirdSlotButton = Touch("Slot3"); input.fourSlothButton = Touch("Slot4"); input.useButton = Touch("Use");
 		input.useButtonObj = input.useButton.gameObject;
+		Localised("UseButtonText", input.useButtonObj, 11);
 		input.useButtonObj.SetActive(false);
 
 		var pause = new GameObject("Pause").AddComponent<Pause>();
@@ -47,9 +48,13 @@ public static partial class Scenes
 		var inventory = Inventory(hud, inventoryPanel, player);
 		var library = new GameObject("ItemsLibrary").AddComponent<ItemsLibrary>();
 		library.library = cards.Values.ToArray();
+		// The grid starts with a detector card: no pickup can add one.
+		var detector = Object.Instantiate(cards["AD 'Vityaz'"], inventory.gridRoot.transform);
+		detector.count = 1;
+		detector.SetForPlayer();
 
 		// Pickups on a circle within reach of the spawn point, and the merchant beside them.
-		string[] around = { "AKM-74", "PM", "AKM Cartridge", "PM Cartridge", "Screw", "AD 'Vityaz'", "Medkit", "Water" };
+		string[] around = { "AKM-74", "PM", "AKM Cartridge", "PM Cartridge", "Screw", "Medkit", "Water" };
 		for (int i = 0; i < around.Length; i++)
 			Object.Instantiate(cards[around[i]].dropPrefab, Around(90 + 30 * i, 2, 1.6f), Quaternion.identity);
 		var merchant = Box("Merchant", Around(60, 2.5f, 1), new Vector3(0.8f, 2, 0.8f), "Untagged", UsableLayer).AddComponent<MerchantNPC>();
@@ -260,7 +265,7 @@ public static partial class Scenes
 		Card("AD 'Vityaz'", "Детектор «Витязь»", Item.ItemType.spetial, 5000, 0.5f, 1);
 		Card("Medkit", "Аптечка", Item.ItemType.consumable, 500, 0.3f, 5).heal = 50;
 		Card("Water", "Вода", Item.ItemType.consumable, 50, 0.5f, 5).water = 5;
-		Card("Anti-rad", "Антирад", Item.ItemType.consumable, 400, 0.1f, 5).radiationHeal = 2;
+		Card("Anti-rad", "Антирад", Item.ItemType.consumable, 400, 0.1f, 0).radiationHeal = 2;
 		return cards;
 	}
 }

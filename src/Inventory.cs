@@ -109,14 +109,13 @@ public class Inventory: MonoBehaviour
 
     /// <summary>
     /// Rebuilds the player item array and the total weight from the grid's children.
-    /// GetComponentsInChildren skips inactive objects by default, which is why the save and load
-    /// paths switch the inventory panel on before calling this. Weight is the sum of weight times
-    /// count: 3 items of 0.5 kg plus 1 item of 2 kg gives 3.5 kg.
+    /// Inactive cards are included, so a pickup finds its stack while the panel is closed. Weight is
+    /// the sum of weight times count: 3 items of 0.5 kg plus 1 item of 2 kg gives 3.5 kg.
     /// </summary>
     private void Scan()
     {
         //останки списка вещей
-        items = gridRoot.GetComponentsInChildren<Item>();
+        items = gridRoot.GetComponentsInChildren<Item>(true);
 
         // Reset first so repeated scans do not accumulate.
         weight = 0;
@@ -715,11 +714,13 @@ public class Inventory: MonoBehaviour
                 {
                     invItem.count++;
                     doesntExists = false;
+                    break;
                 }
                 else if (invItem.count < invItem.maxCount)
                 {
                     invItem.count++;
                     doesntExists = false;
+                    break;
                 }
                 else
                 {
@@ -768,11 +769,13 @@ public class Inventory: MonoBehaviour
                 {
                     invItem.count++;
                     doesntExists = false;
+                    break;
                 }
                 else if (invItem.count < invItem.maxCount)
                 {
                     invItem.count++;
                     doesntExists = false;
+                    break;
                 }
                 else
                 {
@@ -804,7 +807,7 @@ public class Inventory: MonoBehaviour
         {
             if (itemType.GetComponent<Item>().itemNameEn == "AKM Cartridge")
             {
-                if (weaponManager.primaryWeapon)
+                if (weaponManager.primaryWeapon && weaponManager.primaryWeapon == weaponManager.ak)
                 {
                     if (weaponManager.primaryWeapon == weaponManager.ak)
                     {
@@ -822,14 +825,7 @@ public class Inventory: MonoBehaviour
                         Add(itemType);
                     }
                 }
-                else
-                {
-                    Add(itemType);
-                }
-
-                // The primary and secondary checks for AKM are independent, so one cartridge item
-                // can reach both slots or the grid more than once.
-                if (weaponManager.secondaryWeapon)
+                else if (weaponManager.secondaryWeapon && weaponManager.secondaryWeapon == weaponManager.ak)
                 {
                     if (weaponManager.secondaryWeapon == weaponManager.ak)
                     {
@@ -855,7 +851,7 @@ public class Inventory: MonoBehaviour
 
             if (itemType.GetComponent<Item>().itemNameEn == "PM Cartridge")
             {
-                if (weaponManager.primaryWeapon)
+                if (weaponManager.primaryWeapon && weaponManager.primaryWeapon == weaponManager.pm)
                 {
                     if (weaponManager.primaryWeapon == weaponManager.pm)
                     {
@@ -1021,7 +1017,7 @@ public class Inventory: MonoBehaviour
         {
             if(applyedItem.itemNameEn == "AKM Cartridge")
             {
-                if (weaponManager.primaryWeapon)
+                if (weaponManager.primaryWeapon && weaponManager.primaryWeapon == weaponManager.ak)
                 {
                     if (weaponManager.primaryWeapon == weaponManager.ak)
                     {
@@ -1035,7 +1031,7 @@ public class Inventory: MonoBehaviour
                         }
                     }
                 }
-                else if (weaponManager.secondaryWeapon)
+                else if (weaponManager.secondaryWeapon && weaponManager.secondaryWeapon == weaponManager.ak)
                 {
                     if (weaponManager.secondaryWeapon == weaponManager.ak)
                     {
@@ -1049,11 +1045,15 @@ public class Inventory: MonoBehaviour
                         }
                     }
                 }
+                else
+                {
+                    AddItem(weaponManager.akBulletPrefab);
+                }
 
             }
             else if(applyedItem.itemNameEn == "PM Cartridge")
             {
-                if (weaponManager.primaryWeapon)
+                if (weaponManager.primaryWeapon && weaponManager.primaryWeapon == weaponManager.pm)
                 {
                     if (weaponManager.primaryWeapon == weaponManager.pm)
                     {
@@ -1067,7 +1067,7 @@ public class Inventory: MonoBehaviour
                         }
                     }
                 }
-                else if (weaponManager.secondaryWeapon)
+                else if (weaponManager.secondaryWeapon && weaponManager.secondaryWeapon == weaponManager.pm)
                 {
                     if (weaponManager.secondaryWeapon == weaponManager.pm)
                     {
@@ -1080,6 +1080,10 @@ public class Inventory: MonoBehaviour
                             AddItem(weaponManager.pmBulletPrefab);
                         }
                     }
+                }
+                else
+                {
+                    AddItem(weaponManager.pmBulletPrefab);
                 }
             }
         }
