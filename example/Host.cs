@@ -44,10 +44,9 @@ public static class Host
 		switch (w[0])
 		{
 			case "press":
+				// Down, up, and two frames for what the press changed to show.
 				Input.Press(rest);
-				Frame();
-				Frame();
-				Frame();
+				for (int i = 0; i < 4; i++) Frame();
 				return true;
 			case "axis":
 				int cut = rest.LastIndexOf(' ');

@@ -11,8 +11,10 @@ using Object = UnityEngine.Object;
 
 public static partial class Scenes
 {
-	public const int UsableLayer = 8;
+	public const int UsableLayer = 8, PlayerLayer = 9;
 	public static readonly Vector3 Spawn = new Vector3(0, 1, 0);
+	// The shooting targets' tags, each with its angle from ahead of the spawn point.
+	public static readonly Dictionary<string, float> Targets = new Dictionary<string, float> { ["Enemy"] = 0, ["Concrete"] = 10, ["Wood"] = -10, ["Metal"] = 20, ["Dirt"] = -20, ["Untagged"] = 30 };
 
 	static void Level()
 	{
@@ -61,9 +63,10 @@ public static partial class Scenes
 		merchant.ownedItems = new[] { "Medkit", "Water", "AKM Cartridge", "PM Cartridge" }.Select(n => cards[n].gameObject).ToArray();
 
 		// Shooting targets in front of the spawn point.
-		string[] tags = { "Enemy", "Concrete", "Wood", "Metal", "Dirt", "Untagged" };
-		for (int i = 0; i < tags.Length; i++)
-			Box(tags[i] + "Target", Around(new[] { 0, 10, -10, 20, -20, 30 }[i], 10, 1.6f), new Vector3(1, 2, 1), tags[i]);
+		foreach (var target in Targets)
+			Box(target.Key + "Target", Around(target.Value, 10, 1.6f), new Vector3(1, 2, 1), target.Key);
+		var dummy = Box("EnemyDummy", Around(315, 2, 1.6f), new Vector3(0.6f, 0.6f, 0.6f), "Enemy");
+		dummy.AddComponent<Rigidbody>();
 		Box("DamageArea", new Vector3(0, 1, -15), new Vector3(4, 4, 4), trigger: true).AddComponent<DamageArea>();
 		Box("HideGunZone", new Vector3(-10, 1, 0), new Vector3(4, 4, 4), trigger: true).AddComponent<HideGunInTrigger>();
 
@@ -104,6 +107,7 @@ public static partial class Scenes
 	{
 		var player = new GameObject("Player", typeof(CharacterController), typeof(PlayerController), typeof(PlayerHealth), typeof(Flashlight));
 		player.tag = "Player";
+		player.layer = PlayerLayer;
 		player.transform.position = Spawn;
 		var camera = Child("MainCamera", player, new Vector3(0, 0.6f, 0), typeof(Camera), typeof(CameraShake), typeof(VignetteAndChromaticAberration));
 		camera.tag = "MainCamera";
@@ -141,6 +145,8 @@ public static partial class Scenes
 			w.groundParticle = particles["Ground"]; w.bloodParticle = particles["Blood"]; w.concreteParticle = particles["Concrete"];
 			w.metalParticle = particles["Metal"]; w.woodParticle = particles["Wood"]; w.untaggedParticle = particles["Untagged"];
 			w.shootSound = new[] { new AudioClip(name + " shot", 0.3f) }; w.reloadSound = new AudioClip(name + " reload", 1);
+			w.mask = 1 << PlayerLayer;
+			w.runRotation = new Vector3(0, 40, 0);
 			w.currentAmmo = w.maxAmmo = clip; w.ammoInInventory = reserve; w.fireRate = fireRate;
 			go.SetActive(false);
 			return w;

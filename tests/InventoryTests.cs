@@ -16,18 +16,6 @@ public class InventoryTests : TestBase
 
 	static Item Card(string name) => Inv.gridRoot.GetComponentsInChildren<Item>(true).Single(i => i.itemNameEn == name);
 
-	// Turns the player to face the given angle, in degrees clockwise from the start.
-	static void Face(float angle)
-	{
-		float yaw = Find<PlayerController>().transform.eulerAngles.y;
-		float turn = Mathf.Repeat(angle - yaw + 180, 360) - 180;
-		Do($"axis Joystick X {turn.ToString(System.Globalization.CultureInfo.InvariantCulture)}", "axis Joystick X 0", "wait 0");
-	}
-
-	static void PickUp(float angle) { Face(angle); Do("press Use"); }
-
-	static void Equip(string card) { Do("press Inventory", "click Grid/" + card, "click Use", "click Close"); }
-
 	[Fact]
 	public void PanelOpensWithWeightMoneyAndBarsAndCloseClearsTheMerchant()
 	{

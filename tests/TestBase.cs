@@ -40,4 +40,17 @@ public abstract class TestBase
 	protected static string Scene => string.Join(",", Engine.LoadedSceneNames);
 
 	protected static string Text(string name) => Object.FindObjectsOfType<UnityEngine.UI.Text>().FirstOrDefault(t => t.name == name)?.text;
+
+	// Turns the player to face the given angle, in degrees clockwise from the start.
+	protected static void Face(float angle)
+	{
+		float yaw = Find<PlayerController>().transform.eulerAngles.y;
+		float turn = Mathf.Repeat(angle - yaw + 180, 360) - 180;
+		Do($"axis Joystick X {turn.ToString(System.Globalization.CultureInfo.InvariantCulture)}", "axis Joystick X 0", "wait 0");
+	}
+
+	protected static void PickUp(float angle) { Face(angle); Do("press Use"); }
+
+	protected static void Equip(string card) { Do("press Inventory", "click Grid/" + card, "click Use", "click Close"); }
+
 }

@@ -72,7 +72,8 @@ namespace UnityEngine
 			queued.Clear();
 		}
 
-		public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
+		// A button of the same name counts as 1 on its axis while it is down.
+		public static float GetAxis(string name) => axes.TryGetValue(name, out var v) && v != 0 ? v : down.Contains(name) ? 1 : 0;
 		public static bool GetButtonDown(string name) => down.Contains(name);
 		public static bool GetButtonUp(string name) => up.Contains(name);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString());
