@@ -70,6 +70,7 @@ public static partial class Scenes
 		Box("DamageArea", new Vector3(0, 1, -15), new Vector3(4, 4, 4), trigger: true).AddComponent<DamageArea>();
 		Box("HideGunZone", new Vector3(-10, 1, 0), new Vector3(4, 4, 4), trigger: true).AddComponent<HideGunInTrigger>();
 
+		World();
 		Fade(canvas);
 		var save = new GameObject("SaveLoad").AddComponent<SaveLoad>();
 		save.weather = new GameObject("Weather");
@@ -236,9 +237,12 @@ public static partial class Scenes
 	}
 
 	// The item cards, as prefabs named by itemNameEn, each with a pickup prefab to drop.
+	static Dictionary<string, Item> cards;
+	static Item Find(string card) => cards[card];
+
 	static Dictionary<string, Item> Cards()
 	{
-		var cards = new Dictionary<string, Item>();
+		cards = new Dictionary<string, Item>();
 		Item Card(string en, string ru, Item.ItemType type, float cost, float weight, int maxCount, int width = 1, int height = 1)
 		{
 			var go = new GameObject(en, typeof(RectTransform));

@@ -14,6 +14,9 @@ public class InventoryTests : TestBase
 			? (grid == "Grid" ? Inv.gridRoot : Inv.merchantGridRoot).GetComponentsInChildren<Item>(true).Where(i => i.itemNameEn == name).ToArray()
 			: new Item[0];
 
+	// The pickups within reach of the spawn point.
+	static string[] Near() => Object.FindObjectsOfType<PickUpItem>().Where(p => (p.transform.position - Scenes.Spawn).magnitude < 3).Select(p => p.name).ToArray();
+
 	static Item Card(string name) => Inv.gridRoot.GetComponentsInChildren<Item>(true).Single(i => i.itemNameEn == name);
 
 	[Fact]
@@ -48,7 +51,7 @@ public class InventoryTests : TestBase
 		Assert.Equal("Use", Text("UseButtonText"));
 		Do("press Use");
 		Assert.Equal(1, Card("Medkit").count);
-		Assert.Null(Obj("Medkit pickup(Clone)"));
+		Assert.DoesNotContain("Medkit pickup(Clone)", Near());
 		Face(0);
 		Assert.Null(Obj("UseButton"));
 	}
@@ -76,9 +79,9 @@ public class InventoryTests : TestBase
 		Start("3");
 		for (int i = 0; i < 58; i++) Inv.AddItem(Weapons.invPM);
 		PickUp(240);
-		Assert.Null(Obj("Medkit pickup(Clone)"));
+		Assert.DoesNotContain("Medkit pickup(Clone)", Near());
 		PickUp(270);
-		Assert.NotNull(Obj("Water pickup(Clone)"));
+		Assert.Contains("Water pickup(Clone)", Near());
 		Assert.Equal(60, Inventory.itemsCount);
 	}
 
@@ -186,7 +189,7 @@ public class InventoryTests : TestBase
 		PickUp(90); PickUp(240);
 		Equip("AKM-74");
 		Do("wait 0.6", "press Inventory", "click Grid/Medkit", "click Drop");
-		var dropped = Obj("Medkit pickup(Clone)");
+		var dropped = Object.FindObjectsOfType<PickUpItem>().Single(p => p.name == "Medkit pickup(Clone)" && (p.transform.position - Scenes.Spawn).magnitude < 3);
 		Assert.Equal(Inv.dropSpawnPoint.position, dropped.transform.position);
 		Assert.Empty(Cards("Grid", "Medkit"));
 		Do("click PrimarySlot/AKM-74", "click Drop", "wait 0.1");

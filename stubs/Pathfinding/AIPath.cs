@@ -14,7 +14,7 @@ public class AIPath : MonoBehaviour
 	protected CharacterController controller;
 	protected NavmeshController navController;
 	protected Vector3 targetDirection;
-	bool targetReached;
+	Transform reached;
 
 	protected virtual void Start()
 	{
@@ -34,10 +34,10 @@ public class AIPath : MonoBehaviour
 		targetDirection = dir;
 		if (dir.magnitude <= endReachedDistance)
 		{
-			if (!targetReached) { targetReached = true; OnTargetReached(); }
+			if (reached != target) { reached = target; OnTargetReached(); }
 			return Vector3.zero;
 		}
-		targetReached = false;
+		reached = null;
 		return dir.normalized * speed;
 	}
 
