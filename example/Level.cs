@@ -27,6 +27,7 @@ public static partial class Scenes
 		var inventoryPanel = Ui("InventoryPanel", canvas);
 		var cards = Cards();
 
+		new GameObject("MobileInput").AddComponent<MobileInput>();
 		var input = new GameObject("InputManager").AddComponent<InputManager>();
 		input.usableLayer = 1 << UsableLayer;
 		input.mobileInp = inputPanel;
@@ -71,6 +72,7 @@ public static partial class Scenes
 		Box("HideGunZone", new Vector3(-10, 1, 0), new Vector3(4, 4, 4), trigger: true).AddComponent<HideGunInTrigger>();
 
 		World();
+		Detail(hud);
 		Fade(canvas);
 		var save = new GameObject("SaveLoad").AddComponent<SaveLoad>();
 		save.weather = new GameObject("Weather");

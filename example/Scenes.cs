@@ -16,6 +16,9 @@ public static partial class Scenes
 		Engine.RegisterScene(1, "MainMenu", MainMenu);
 		Engine.RegisterScene(2, "Loading", LoadingScreen);
 		Engine.RegisterScene(3, "Level", Level);
+		Engine.RegisterScene("Village", Village);
+		Engine.RegisterScene("Bunker", Bunker);
+		Engine.RegisterScene("Grid", Grid);
 	}
 
 	// ---- Scene 1: the main menu ----

@@ -75,14 +75,12 @@ public class LevelOfDetailGroup : MonoBehaviour {
 		if (sceneName != "Scene") {
 			SceneManager.UnloadSceneAsync (sceneName);
 			loaded = false;
-			// This stops the polling loop too, so after an unload the group updates again only
-			// after it is re-enabled.
-			StopAllCoroutines ();
 		}
 	}
 
 
 	void OnDisable(){
 		Unload ();
+		StopAllCoroutines ();
 	}
 }

@@ -53,19 +53,17 @@ public class TreeLODGroup : MonoBehaviour {
 					// Child 0's active state stands for the whole group, so it is toggled only on
 					// a change.
 					if(!myTransform.GetChild(0).gameObject.activeSelf){
-						// The loop stops at childCount - 1, so the last child is never toggled and
-						// keeps its own state.
-						for (int i = 0; i < myTransform.childCount - 1; i++) {
+						for (int i = 0; i < myTransform.childCount; i++) {
 							myTransform.GetChild(i).gameObject.SetActive(true);
 						}
 					}
 				} else if(myTransform.GetChild(0).gameObject.activeSelf){
-					for (int i = 0; i < myTransform.childCount - 1; i++) {
+					for (int i = 0; i < myTransform.childCount; i++) {
 						myTransform.GetChild(i).gameObject.SetActive(false);
 					}
 				}
 			} else if(myTransform.GetChild(0).gameObject.activeSelf){
-				for (int i = 0; i < myTransform.childCount - 1; i++) {
+				for (int i = 0; i < myTransform.childCount; i++) {
 					myTransform.GetChild(i).gameObject.SetActive(false);
 				}
 			}
