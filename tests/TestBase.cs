@@ -37,7 +37,7 @@ public abstract class TestBase
 
 	protected static GameObject Obj(string name) => GameObject.Find(name);
 
-	protected static string Scene => string.Join(",", Engine.LoadedSceneNames);
+	protected static string Scene => Engine.LoadedSceneNames.First();
 
 	protected static string Text(string name) => Object.FindObjectsOfType<UnityEngine.UI.Text>().FirstOrDefault(t => t.name == name)?.text;
 
