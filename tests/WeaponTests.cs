@@ -207,7 +207,7 @@ public class WeaponTests : TestBase
 		float tilt = Weapons.ak.transform.localEulerAngles.z;
 		Assert.InRange(tilt, 1, 20);
 		Do("axis Horizontal 0", "wait 3");
-		Assert.True(Mathf.Min(Weapons.ak.transform.localEulerAngles.z, 360 - Weapons.ak.transform.localEulerAngles.z) < 1);
+		Assert.True(System.Math.Min(Weapons.ak.transform.localEulerAngles.z, 360 - Weapons.ak.transform.localEulerAngles.z) < 1);
 	}
 
 	[Fact]

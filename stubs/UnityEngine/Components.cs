@@ -96,10 +96,8 @@ namespace UnityEngine
 
 		public AnimationState this[string name] => Find(name);
 		public void AddClip(AnimationClip c, string newName) => states.Add(new AnimationState { name = newName, clip = c, wrapMode = wrapMode });
-		public bool isPlaying => states.Any(s => s.enabled);
 		public bool IsPlaying(string name) => Find(name)?.enabled == true;
 
-		public bool Play() => clip && Play(clip.name);
 		public bool Play(string name)
 		{
 			var s = Find(name);
@@ -200,7 +198,6 @@ namespace UnityEngine
 		public void Play() { playing = clip; time = 0; }
 		public void Stop() { playing = false; time = 0; }
 		public void PlayOneShot(AudioClip c) => oneShots.Add(c);
-		public void PlayOneShot(AudioClip c, float volumeScale) => oneShots.Add(c);
 
 		// isPlaying stays true until the clip's length has passed, unless the source loops.
 		internal void Tick(float dt)

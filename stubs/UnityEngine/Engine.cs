@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public class SceneRecord { public string name; public int buildIndex = -1; }
+		internal class SceneRecord { public string name; }
 		internal class InvokeRecord { public MonoBehaviour owner; public string method; public float due; public long order; }
 
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -33,14 +33,11 @@ namespace UnityEngine
 		public static void RegisterScene(int buildIndex, string name, Action build) { sceneNames[buildIndex] = name; sceneBuilders[name] = build; }
 		/// <summary>Registers a scene that is loaded by name only.</summary>
 		public static void RegisterScene(string name, Action build) => sceneBuilders[name] = build;
-		public static bool HasScene(string name) => sceneBuilders.ContainsKey(name);
-		public static string SceneName(int buildIndex) => sceneNames.TryGetValue(buildIndex, out var n) ? n : null;
 		/// <summary>Loads the first scene, by build index or by name.</summary>
-		public static void LoadFirstScene(int buildIndex) => LoadSingle(sceneNames[buildIndex], buildIndex);
-		public static void LoadFirstScene(string name) => LoadSingle(name, sceneNames.FirstOrDefault(p => p.Value == name).Key);
+		public static void LoadFirstScene(int buildIndex) => LoadSingle(sceneNames[buildIndex]);
+		public static void LoadFirstScene(string name) => LoadSingle(name);
 		public static IEnumerable<string> LoadedSceneNames => loadedScenes.Select(s => s.name);
 		public static bool QuitCalled => Application.quit;
-		public static int FrameCount => Time.frameCount;
 
 		/// <summary>Starts afresh: no objects, time 0, no input, no prefs.</summary>
 		public static void Reset()
@@ -115,7 +112,7 @@ namespace UnityEngine
 				if (op.progress < 0.9f) { op.progress = Math.Min(0.9f, op.progress + 0.3f); continue; }
 				if (!op.allowSceneActivation) continue;
 				operations.Remove(op);
-				if (op.additiveName != null) LoadAdditive(op.additiveName); else LoadSingle(sceneNames[op.buildIndex], op.buildIndex);
+				if (op.additiveName != null) LoadAdditive(op.additiveName); else LoadSingle(sceneNames[op.buildIndex]);
 				op.progress = 1;
 				op.isDone = true;
 			}
@@ -123,16 +120,16 @@ namespace UnityEngine
 			{
 				int i = pendingLoad;
 				pendingLoad = -1;
-				LoadSingle(sceneNames[i], i);
+				LoadSingle(sceneNames[i]);
 			}
 		}
 
-		static void LoadSingle(string name, int buildIndex)
+		static void LoadSingle(string name)
 		{
 			foreach (var g in objects.Where(g => g.transform.parent == null && g.scene != dontDestroyScene).ToList())
 				DestroyNow(g);
 			loadedScenes.Clear();
-			activeScene = new SceneRecord { name = name, buildIndex = buildIndex };
+			activeScene = new SceneRecord { name = name };
 			Build(activeScene);
 		}
 
@@ -359,7 +356,8 @@ namespace UnityEngine
 
 		// ---- Coroutines ----
 
-		static bool Ready(Coroutine c) => c.waitFor switch
+		// A coroutine resumes at most once a frame.
+		static bool Ready(Coroutine c) => c.frame < Time.frameCount && c.waitFor switch
 		{
 			WaitForSeconds _ => Time.time >= c.resumeAt,
 			AsyncOperation op => op.isDone,
@@ -369,6 +367,7 @@ namespace UnityEngine
 
 		internal static void Advance(Coroutine c)
 		{
+			c.frame = Time.frameCount;
 			while (c.stack.Count > 0)
 			{
 				bool more;

@@ -9,8 +9,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2(0, 0);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static bool operator ==(Vector2 a, Vector2 b) => a.x == b.x && a.y == b.y;
 		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
@@ -51,8 +49,6 @@ namespace UnityEngine
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
-		public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
 		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 	}
 
@@ -148,12 +144,6 @@ namespace UnityEngine
 			float wa = (float)Math.Sin((1 - t) * th) / s, wb = (float)Math.Sin(t * th) / s;
 			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
 		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
-		{
-			float angle = (float)Math.Acos(Math.Min(1, Math.Abs(Dot(from, to)))) * 2 * Mathf.Rad2Deg;
-			return angle < 1e-3f ? to : Slerp(from, to, Math.Min(1, maxDegrees / angle));
-		}
 	}
 
 	public struct Color
@@ -235,14 +225,11 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI), PI = (float)Math.PI;
+		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Abs(int i) => Math.Abs(i);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Sin(float f) => (float)Math.Sin(f);
-		public static float Min(float a, float b) => Math.Min(a, b);
-		public static float Max(float a, float b) => Math.Max(a, b);
 		public static float Clamp(float v, float lo, float hi) => v < lo ? lo : v > hi ? hi : v;
 		public static int Clamp(int v, int lo, int hi) => v < lo ? lo : v > hi ? hi : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);

@@ -191,6 +191,7 @@ namespace UnityEngine
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
 		internal float resumeAt;
+		internal int frame;
 		internal bool done;
 	}
 

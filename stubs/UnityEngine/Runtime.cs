@@ -21,7 +21,7 @@ namespace UnityEngine
 		public static int height { get; set; } = 720;
 	}
 
-	public enum SystemLanguage { English, Russian, German, French, Spanish, Unknown }
+	public enum SystemLanguage { English, Russian, German }
 
 	public static class Application
 	{
@@ -37,12 +37,11 @@ namespace UnityEngine
 		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 	}
 
-	public enum KeyCode { None, X, F5, F12, Escape, Space }
+	public enum KeyCode { None, X, F5, F12 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}

@@ -53,7 +53,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale, l = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);

@@ -9,7 +9,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<Action> listeners = new List<Action>();
 		public void AddListener(Action call) => listeners.Add(call);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke() { foreach (var l in listeners.ToList()) l(); }
 
 		// A clone's listeners call the clone's copies of their targets, as a scene's persistent calls would.
@@ -31,7 +30,6 @@ namespace UnityEngine.EventSystems
 
 	public class EventSystem : Behaviour
 	{
-		public GameObject firstSelectedGameObject;
 		public GameObject currentSelectedGameObject { get; private set; }
 		public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
 	}
