@@ -71,7 +71,7 @@ public static partial class Scenes
 		Box("DamageArea", new Vector3(0, 1, -15), new Vector3(4, 4, 4), trigger: true).AddComponent<DamageArea>();
 		Box("HideGunZone", new Vector3(-10, 1, 0), new Vector3(4, 4, 4), trigger: true).AddComponent<HideGunInTrigger>();
 
-		World();
+		World(cards);
 		Detail(hud);
 		Fade(canvas);
 		var save = new GameObject("SaveLoad").AddComponent<SaveLoad>();
@@ -239,12 +239,9 @@ public static partial class Scenes
 	}
 
 	// The item cards, as prefabs named by itemNameEn, each with a pickup prefab to drop.
-	static Dictionary<string, Item> cards;
-	static Item Find(string card) => cards[card];
-
 	static Dictionary<string, Item> Cards()
 	{
-		cards = new Dictionary<string, Item>();
+		var cards = new Dictionary<string, Item>();
 		Item Card(string en, string ru, Item.ItemType type, float cost, float weight, int maxCount, int width = 1, int height = 1)
 		{
 			var go = new GameObject(en, typeof(RectTransform));

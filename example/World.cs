@@ -1,6 +1,7 @@
 // The level's world: ambient sound and its zones, the enemies, dropped loot, an IK character and a
 // renderer that follows the blowout shelter.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -9,7 +10,7 @@ public static partial class Scenes
 	public static readonly Vector3 MeleeStart = new Vector3(60, 1, 0), RangedStart = new Vector3(-60, 1, 0);
 	public static readonly Vector3[] PatrolPoints = { new Vector3(-5, 1, -60), new Vector3(5, 1, -60), new Vector3(5, 1, -70), new Vector3(-5, 1, -70) };
 
-	static void World()
+	static void World(Dictionary<string, Item> cards)
 	{
 		var ambient = new GameObject("Ambient", typeof(AudioSource), typeof(FadeInOutAudio)).AddComponent<AmbientManager>();
 		ambient.source = ambient.GetComponent<FadeInOutAudio>();
@@ -56,7 +57,7 @@ public static partial class Scenes
 
 		var loot = new GameObject("DropLoot").AddComponent<DropLoot>();
 		loot.transform.position = new Vector3(0, 0.5f, -40);
-		loot.obj = new[] { "Medkit", "Water", "AKM Cartridge" }.Select(n => Find(n).dropPrefab).ToArray();
+		loot.obj = new[] { "Medkit", "Water", "AKM Cartridge" }.Select(n => cards[n].dropPrefab).ToArray();
 
 		var character = new GameObject("Stalker", typeof(Animator), typeof(IKControl));
 		character.transform.position = new Vector3(-5, 1, -5);

@@ -91,10 +91,12 @@ public class WeaponTests : TestBase
 		StartWithGuns();
 		var probe = Obj("EnemyTarget").AddComponent<DamageProbe>();
 		var camera = Find<Camera>().transform;
+		float spread = Ak.crosshairObj.rectTransform.sizeDelta.y;
 		Do("axis Fire 1", "wait 0.05");
 		Assert.True(Ak.fireLight.enabled);
 		Assert.NotEqual(new Vector3(0, 0.6f, 0), camera.localPosition);
 		Do("wait 0.3", "axis Fire 0");
+		Assert.True(Ak.crosshairObj.rectTransform.sizeDelta.y > spread + 5);
 		Assert.Equal("26 / 120", Text("Bullets"));
 		Assert.Equal(4 * 60, probe.taken);
 		Assert.Equal(4, Weapons.ak.GetComponent<AudioSource>().oneShots.Count);
