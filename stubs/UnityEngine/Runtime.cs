@@ -50,6 +50,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly HashSet<string> queued = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>(), held = new HashSet<string>();
+		/// <summary>The stand-in's own: the touches on the screen, which the host sets.</summary>
 		public static List<Touch> touches = new List<Touch>();
 		public static bool simulateMouseWithTouches { get; set; } = true;
 
