@@ -51,17 +51,20 @@ public static partial class Scenes
 		var inventory = Inventory(hud, inventoryPanel, player);
 		var library = new GameObject("ItemsLibrary").AddComponent<ItemsLibrary>();
 		library.library = cards.Values.ToArray();
-		// The grid starts with a detector card: no pickup can add one.
-		var detector = Object.Instantiate(cards["AD 'Vityaz'"], inventory.gridRoot.transform);
-		detector.count = 1;
-		detector.SetForPlayer();
+		// The grid starts with a detector card and screw cards: pickups add neither as a card.
+		foreach (var (name, count) in new[] { ("AD 'Vityaz'", 1), ("Screw", 3) })
+		{
+			var card = Object.Instantiate(cards[name], inventory.gridRoot.transform);
+			card.count = count;
+			card.SetForPlayer();
+		}
 
 		// Pickups on a circle within reach of the spawn point, and the merchant beside them.
-		string[] around = { "AKM-74", "PM", "AKM Cartridge", "PM Cartridge", "Screw", "Medkit", "Water" };
+		string[] around = { "AKM-74", "PM", "AKM Cartridge", "PM Cartridge", "Screw", "Medkit", "Vodka" };
 		for (int i = 0; i < around.Length; i++)
 			Object.Instantiate(cards[around[i]].dropPrefab, Around(90 + 30 * i, 2, 1.6f), Quaternion.identity);
 		var merchant = Box("Merchant", Around(60, 2.5f, 1), new Vector3(0.8f, 2, 0.8f), "Untagged", UsableLayer).AddComponent<MerchantNPC>();
-		merchant.ownedItems = new[] { "Medkit", "Water", "AKM Cartridge", "PM Cartridge" }.Select(n => cards[n].gameObject).ToArray();
+		merchant.ownedItems = new[] { "Medkit", "Vodka", "AKM Cartridge", "PM Cartridge" }.Select(n => cards[n].gameObject).ToArray();
 
 		// Shooting targets in front of the spawn point.
 		foreach (var target in Targets)
@@ -273,8 +276,8 @@ public static partial class Scenes
 		Card("Screw", "Болт", Item.ItemType.spetial, 10, 0.1f, 0);
 		Card("AD 'Vityaz'", "Детектор «Витязь»", Item.ItemType.spetial, 5000, 0.5f, 1);
 		Card("Medkit", "Аптечка", Item.ItemType.consumable, 500, 0.3f, 5).heal = 50;
-		Card("Water", "Вода", Item.ItemType.consumable, 50, 0.5f, 5).water = 5;
-		Card("Anti-rad", "Антирад", Item.ItemType.consumable, 400, 0.1f, 0).radiationHeal = 2;
+		var vodka = Card("Vodka", "Водка", Item.ItemType.consumable, 50, 0.5f, 0);
+		vodka.water = 5; vodka.radiationHeal = 2;
 		return cards;
 	}
 }

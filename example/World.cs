@@ -57,7 +57,7 @@ public static partial class Scenes
 
 		var loot = new GameObject("DropLoot").AddComponent<DropLoot>();
 		loot.transform.position = new Vector3(0, 0.5f, -40);
-		loot.obj = new[] { "Medkit", "Water", "AKM Cartridge" }.Select(n => cards[n].dropPrefab).ToArray();
+		loot.obj = new[] { "Medkit", "Vodka", "AKM Cartridge" }.Select(n => cards[n].dropPrefab).ToArray();
 
 		var character = new GameObject("Stalker", typeof(Animator), typeof(IKControl));
 		character.transform.position = new Vector3(-5, 1, -5);

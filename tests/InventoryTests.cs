@@ -27,7 +27,7 @@ public class InventoryTests : TestBase
 		health.health = 50; health.hungry = 150; health.radiation = 1;
 		Do("press Inventory");
 		Assert.False(Inv.hud.activeSelf);
-		Assert.Equal("Weight: 0.50 kg (max. 100 kg)", Text("Weight"));
+		Assert.Equal("Weight: 0.80 kg (max. 100 kg)", Text("Weight"));
 		Assert.Equal("1000 RUB", Text("Money"));
 		Assert.Equal(new[] { 0.25f, 1, 0.5f, 0.2f }, new[] { "Food", "Water", "Health", "Radiation" }.Select(n => Obj(n).GetComponent<Image>().fillAmount));
 		Do("click Close");
@@ -68,20 +68,20 @@ public class InventoryTests : TestBase
 		Inv.AddItem(medkit.gameObject);
 		Assert.Equal(new[] { 5, 1 }, stacks.Select(s => s.count));
 
-		var antirad = Find<ItemsLibrary>().GetItem("Anti-rad").gameObject;
-		for (int i = 0; i < 12; i++) Inv.AddItem(antirad);
-		Assert.Equal(12, Card("Anti-rad").count);
+		var vodka = Find<ItemsLibrary>().GetItem("Vodka").gameObject;
+		for (int i = 0; i < 12; i++) Inv.AddItem(vodka);
+		Assert.Equal(12, Card("Vodka").count);
 	}
 
 	[Fact]
 	public void PickupIsRefusedAtSixtyCards()
 	{
 		Start("3");
-		for (int i = 0; i < 58; i++) Inv.AddItem(Weapons.invPM);
+		for (int i = 0; i < 57; i++) Inv.AddItem(Weapons.invPM);
 		PickUp(240);
 		Assert.DoesNotContain("Medkit pickup(Clone)", Near());
 		PickUp(270);
-		Assert.Contains("Water pickup(Clone)", Near());
+		Assert.Contains("Vodka pickup(Clone)", Near());
 		Assert.Equal(60, Inventory.itemsCount);
 	}
 
@@ -153,12 +153,13 @@ public class InventoryTests : TestBase
 		var health = Find<PlayerHealth>();
 		var library = Find<ItemsLibrary>();
 		health.health = 20; health.water = 0; health.radiation = 3;
-		foreach (var name in new[] { "Medkit", "Medkit", "Water", "Anti-rad", "Screw" }) Inv.AddItem(library.GetItem(name).gameObject);
+		foreach (var name in new[] { "Medkit", "Medkit", "Vodka" }) Inv.AddItem(library.GetItem(name).gameObject);
 		Do("press Inventory");
-		foreach (var name in new[] { "Medkit", "Water", "Anti-rad", "AD 'Vityaz'" }) Do("click Grid/" + name, "click Use");
+		foreach (var name in new[] { "Medkit", "Vodka", "Screw", "AD 'Vityaz'" }) Do("click Grid/" + name, "click Use");
 		Assert.Equal((70f, 300f, 2f), (health.health, health.water, health.radiation));
 		Assert.Equal(1, Card("Medkit").count);
-		Assert.Empty(Cards("Grid", "Water"));
+		Assert.Empty(Cards("Grid", "Vodka"));
+		Assert.Equal((3, 2), (Weapons.bolt.GetComponent<ThrowBolt>().bolts, Card("Screw").count));
 		Assert.Equal((Weapons.spetial, Weapons.detector), (Weapons.curWeapon, Weapons.detector));
 		Assert.True(Weapons.detector.activeInHierarchy);
 
@@ -210,7 +211,7 @@ public class InventoryTests : TestBase
 		Assert.Equal(2, Card("Medkit").count);
 		Assert.Empty(Cards("MerchantGrid", "Medkit"));
 		Do("click MerchantGrid/Medkit");
-		Do("click MerchantGrid/Water", "click BuySell", "click MerchantGrid/AKM Cartridge", "click BuySell");
+		Do("click MerchantGrid/Vodka", "click BuySell", "click MerchantGrid/AKM Cartridge", "click BuySell");
 		Assert.Equal(150, Inv.money);
 		Do("click MerchantGrid/PM Cartridge", "click BuySell");
 		Assert.Equal(50, Inv.money);
@@ -237,7 +238,7 @@ public class InventoryTests : TestBase
 		void Check()
 		{
 			Assert.Equal(777, Inv.money);
-			Assert.Equal(new[] { "AD 'Vityaz':1", "Medkit:1", "AKM Cartridge:1" }, Inv.gridRoot.GetComponentsInChildren<Item>(true).Select(i => i.itemNameEn + ":" + i.count));
+			Assert.Equal(new[] { "AD 'Vityaz':1", "Screw:3", "Medkit:1", "AKM Cartridge:1" }, Inv.gridRoot.GetComponentsInChildren<Item>(true).Select(i => i.itemNameEn + ":" + i.count));
 			Assert.Equal("AKM-74", Inv.primaryWeaponSlot.GetComponentsInChildren<Item>(true).Single().itemNameEn);
 			Assert.Equal(Weapons.ak, Weapons.primaryWeapon);
 		}
