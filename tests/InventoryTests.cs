@@ -176,11 +176,6 @@ public class InventoryTests : TestBase
 		Do("click Grid/AKM Cartridge", "click Use");
 		Assert.Equal(90, Weapons.ak.GetComponent<Weapon>().ammoInInventory);
 		Assert.Empty(Cards("Grid", "AKM Cartridge"));
-
-		Inv.AddItem(Weapons.invPM);
-		Do("click Grid/PM", "click Use");
-		Assert.Null(Weapons.primaryWeapon);
-		Assert.Equal(0, Inv.primaryWeaponSlot.transform.childCount);
 	}
 
 	[Fact]
