@@ -10,14 +10,12 @@ public class InventoryTests : TestBase
 	static WeaponManager Weapons => Find<WeaponManager>();
 
 	static Item[] Cards(string grid, string name) =>
-		Obj("InventoryPanel") != null || grid != "Grid"
-			? (grid == "Grid" ? Inv.gridRoot : Inv.merchantGridRoot).GetComponentsInChildren<Item>(true).Where(i => i.itemNameEn == name).ToArray()
-			: new Item[0];
+		(grid == "Grid" ? Inv.gridRoot : Inv.merchantGridRoot).GetComponentsInChildren<Item>(true).Where(i => i.itemNameEn == name).ToArray();
 
 	// The pickups within reach of the spawn point.
 	static string[] Near() => Object.FindObjectsOfType<PickUpItem>().Where(p => (p.transform.position - Scenes.Spawn).magnitude < 3).Select(p => p.name).ToArray();
 
-	static Item Card(string name) => Inv.gridRoot.GetComponentsInChildren<Item>(true).Single(i => i.itemNameEn == name);
+	static Item Card(string name) => Cards("Grid", name).Single();
 
 	[Fact]
 	public void PanelOpensWithWeightMoneyAndBarsAndCloseClearsTheMerchant()
@@ -62,7 +60,7 @@ public class InventoryTests : TestBase
 		Start("3");
 		var medkit = Find<ItemsLibrary>().GetItem("Medkit");
 		for (int i = 0; i < 6; i++) Inv.AddItem(medkit.gameObject);
-		var stacks = Inv.gridRoot.GetComponentsInChildren<Item>(true).Where(i => i.itemNameEn == "Medkit").ToArray();
+		var stacks = Cards("Grid", "Medkit");
 		Assert.Equal(new[] { 5, 1 }, stacks.Select(s => s.count));
 		stacks[0].count = 4;
 		Inv.AddItem(medkit.gameObject);
@@ -107,7 +105,7 @@ public class InventoryTests : TestBase
 		Assert.Equal((120, 1), (ak.ammoInInventory, Card("AKM Cartridge").count));
 		Inv.AddItem(akPack);
 		Assert.Equal((120, 2), (ak.ammoInInventory, Card("AKM Cartridge").count));
-		Assert.Empty(Inv.gridRoot.GetComponentsInChildren<Item>(true).Where(i => i.itemNameEn == "PM Cartridge"));
+		Assert.Empty(Cards("Grid", "PM Cartridge"));
 	}
 
 	[Fact]
