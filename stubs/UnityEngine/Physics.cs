@@ -118,10 +118,9 @@ namespace UnityEngine
 
 		static void Notify((Collider a, Collider b) p, string message)
 		{
-			if (p.a && p.a.gameObject.activeInHierarchy)
-				foreach (var mb in p.a.gameObject.components.OfType<MonoBehaviour>().Where(m => m.enabled).ToList()) Engine.Send(mb, message, p.b);
-			if (p.b && p.b.gameObject.activeInHierarchy)
-				foreach (var mb in p.b.gameObject.components.OfType<MonoBehaviour>().Where(m => m.enabled).ToList()) Engine.Send(mb, message, p.a);
+			foreach (var (self, other) in new[] { (p.a, p.b), (p.b, p.a) })
+				if (self && self.gameObject.activeInHierarchy)
+					foreach (var mb in self.gameObject.components.OfType<MonoBehaviour>().Where(m => m.enabled).ToList()) Engine.Send(mb, message, other);
 		}
 	}
 
