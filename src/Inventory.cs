@@ -456,6 +456,7 @@ public class Inventory: MonoBehaviour
         {
             // Renaming to itemNameEn makes the clone-name match in Add compare against itemNameEn
             // + "(Clone)".
+            string ownName = currentItem.gameObject.name;
             currentItem.gameObject.name = currentItem.itemNameEn;
             currentItem.SetForPlayer();
 
@@ -467,6 +468,8 @@ public class Inventory: MonoBehaviour
             if (currentItem.count > 1) //если несколько объектов оставляем один
             {
                 currentItem.count--;
+                currentItem.gameObject.name = ownName;
+                currentItem.SetForMerchant();
             }
             else //если один объект уничтожаем
             {
@@ -490,6 +493,7 @@ public class Inventory: MonoBehaviour
     {
         if (currentItem.isOnPlayer())
         {
+            string ownName = currentItem.gameObject.name;
             currentItem.gameObject.name = currentItem.itemNameEn;
             
 
@@ -547,6 +551,8 @@ public class Inventory: MonoBehaviour
             if (currentItem.count > 1)
             {
                 currentItem.count--;
+                currentItem.gameObject.name = ownName;
+                currentItem.SetForPlayer();
             }
             else
             {
@@ -1107,8 +1113,7 @@ public class Inventory: MonoBehaviour
             if (applyedItem.itemNameEn == "Screw")
             {
                 weaponManager.SetBolt(weaponManager.bolt);
-                // Adds the whole stack count to the bolts, although UseItem removes only one unit.
-                weaponManager.bolt.GetComponent<ThrowBolt>().bolts += applyedItem.count;
+                weaponManager.bolt.GetComponent<ThrowBolt>().bolts++;
             }
             if(applyedItem.itemNameEn == "AD 'Vityaz'")
             {
@@ -1218,9 +1223,6 @@ public class Inventory: MonoBehaviour
             // Entries come from the library by English name, so every grid item must be registered
             // there under itemNameEn.
             savedItems[i] = itemsLibrary.GetItem(items[i].itemNameEn);
-
-            //присваиваем индивидуальные параметры предмета в слоте инвентаря
-            savedItems[i].count = items[i].count;
         }
 
         //отключаем инвентарь
@@ -1233,7 +1235,7 @@ public class Inventory: MonoBehaviour
         for (int i = 0; i < savedItems.Length; i++)
         {
             PlayerPrefs.SetString("PlayerInventoryGridItemName" + i, savedItems[i].itemNameEn);
-            PlayerPrefs.SetInt("PlayerInventoryGridItemName" + i + "Count", savedItems[i].count);
+            PlayerPrefs.SetInt("PlayerInventoryGridItemName" + i + "Count", items[i].count);
         }
 
         if (savedItems.Length > 0)
@@ -1254,7 +1256,6 @@ public class Inventory: MonoBehaviour
             for (int i = 0; i < savedItems.Length; i++)
             {
                 savedItems[i] = itemsLibrary.GetItem(PlayerPrefs.GetString("PlayerInventoryGridItemName" + i));
-                savedItems[i].count = PlayerPrefs.GetInt("PlayerInventoryGridItemName" + i + "Count");
             }
 
             //передача массива в инвентарь
@@ -1289,15 +1290,15 @@ public class Inventory: MonoBehaviour
 
         if (savedItems.Length > 0) // объекты есть
         {
-            foreach (Item tempItem in savedItems)
+            for (int i = 0; i < savedItems.Length; i++)
             {
                 GameObject itemObject;
 
                 // Cards are created from each library item's invObj and then given the saved stack
                 // count.
-                itemObject = Instantiate(tempItem.invObj, gridRoot.transform);
+                itemObject = Instantiate(savedItems[i].invObj, gridRoot.transform);
 
-                itemObject.GetComponent<Item>().count = tempItem.count;
+                itemObject.GetComponent<Item>().count = PlayerPrefs.GetInt("PlayerInventoryGridItemName" + i + "Count");
                 itemObject.GetComponent<Item>().SetForPlayer();
 
                 itemObject.transform.localScale = new Vector3(itemObject.GetComponent<Item>().width, itemObject.GetComponent<Item>().height, 1);

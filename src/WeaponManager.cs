@@ -330,14 +330,13 @@ public class WeaponManager : MonoBehaviour{
 		}
 
 
+		bool haveBolt = bolt.activeSelf;
 		if(curWeapon != spetial){
 			bolt.SetActive(true);
 		}
 
 		bolt.GetComponent<ThrowBolt>().Save();
-		if(curWeapon != spetial){
-			bolt.SetActive(false);
-		}
+		bolt.SetActive(haveBolt);
 
 
 	}
@@ -431,9 +430,10 @@ public class WeaponManager : MonoBehaviour{
 		pm.GetComponent<Weapon>().Load();
 		pm.SetActive(false);
 		
+		bool haveBolt = bolt.activeSelf;
 		bolt.SetActive(true);
 		bolt.GetComponent<ThrowBolt>().Load();
-		bolt.SetActive(false);
+		bolt.SetActive(haveBolt);
 
 		DeselectAll();
 

@@ -158,10 +158,7 @@ public class InputManager : MonoBehaviour
 					inventory = CnControls.CnInputManager.GetButtonUp ("Inventory") || inventoryButton.IsPressed ();
 
 					flashlight = CnControls.CnInputManager.GetButtonDown("Flashlight") || flashlightButton.IsPressed();
-				// use is only updated while the button is visible, otherwise it keeps its previous
-				// value.
-				if(useButtonObj.activeSelf)
-					use = CnControls.CnInputManager.GetButtonUp("Use") || useButton.IsPressed();
+				use = useButtonObj.activeSelf && (CnControls.CnInputManager.GetButtonUp("Use") || useButton.IsPressed());
 			}
 
 		}

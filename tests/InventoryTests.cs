@@ -50,6 +50,8 @@ public class InventoryTests : TestBase
 		Do("press Use");
 		Assert.Equal(1, Card("Medkit").count);
 		Assert.DoesNotContain("Medkit pickup(Clone)", Near());
+		Face(270);
+		Assert.Contains("Vodka pickup(Clone)", Near());
 		Face(0);
 		Assert.Null(Obj("UseButton"));
 	}
@@ -157,7 +159,7 @@ public class InventoryTests : TestBase
 		Assert.Equal((70f, 300f, 2f), (health.health, health.water, health.radiation));
 		Assert.Equal(1, Card("Medkit").count);
 		Assert.Empty(Cards("Grid", "Vodka"));
-		Assert.Equal((3, 2), (Weapons.bolt.GetComponent<ThrowBolt>().bolts, Card("Screw").count));
+		Assert.Equal((1, 2), (Weapons.bolt.GetComponent<ThrowBolt>().bolts, Card("Screw").count));
 		Assert.Equal((Weapons.spetial, Weapons.detector), (Weapons.curWeapon, Weapons.detector));
 		Assert.True(Weapons.detector.activeInHierarchy);
 
@@ -196,7 +198,9 @@ public class InventoryTests : TestBase
 	public void BuyAndSellMoveCardsAndMoney()
 	{
 		Start("3");
-		PickUp(90); PickUp(240);
+		var health = Find<PlayerHealth>();
+		health.health = 20;
+		PickUp(90); PickUp(240); PickUp(270);
 		Equip("AKM-74");
 		Face(60);
 		Do("press Use", "click MerchantGrid/Medkit", "click BuySell");
@@ -204,17 +208,20 @@ public class InventoryTests : TestBase
 		Assert.Equal(2, Card("Medkit").count);
 		Assert.Empty(Cards("MerchantGrid", "Medkit"));
 		Do("click MerchantGrid/Medkit");
-		Do("click MerchantGrid/Vodka", "click BuySell", "click MerchantGrid/AKM Cartridge", "click BuySell");
-		Assert.Equal(150, Inv.money);
+		Do("click Grid/Vodka", "click BuySell", "click MerchantGrid/Vodka", "click BuySell");
+		Do("click MerchantGrid/Vodka", "click Use", "click MerchantGrid/AKM Cartridge", "click BuySell");
+		Assert.Equal((185, 1, 1), (Inv.money, Card("Vodka").count, Cards("MerchantGrid", "Vodka").Single().count));
 		Do("click MerchantGrid/PM Cartridge", "click BuySell");
-		Assert.Equal(50, Inv.money);
+		Assert.Equal(85, Inv.money);
 		Do("click MerchantGrid/Medkit");
 		Do("click Grid/Medkit", "click BuySell");
-		Assert.Equal(400, Inv.money);
+		Assert.Equal(435, Inv.money);
 		Assert.Equal(1, Card("Medkit").count);
 		Assert.Single(Cards("MerchantGrid", "Medkit"));
+		Do("click Grid/Medkit", "click Use");
+		Assert.Equal(70, health.health);
 		Do("click PrimarySlot/AKM-74", "click BuySell");
-		Assert.Equal(8800, Inv.money);
+		Assert.Equal(8835, Inv.money);
 		Assert.Null(Weapons.primaryWeapon);
 		Assert.NotEqual(Weapons.ak, Weapons.curWeapon);
 	}
@@ -225,13 +232,14 @@ public class InventoryTests : TestBase
 		Start("3");
 		PickUp(90); PickUp(240); PickUp(150);
 		Equip("AKM-74");
+		for (int i = 0; i < 5; i++) Inv.AddItem(Find<ItemsLibrary>().GetItem("Medkit").gameObject);
 		Inv.money = 777;
 		Do("press F12", "click Close", "press F5", "wait 1.1", "wait 0.1", "click Start", "wait 1.1");
 		Assert.Equal("Level", Scene);
 		void Check()
 		{
 			Assert.Equal(777, Inv.money);
-			Assert.Equal(new[] { "AD 'Vityaz':1", "Screw:3", "Medkit:1", "AKM Cartridge:1" }, Inv.gridRoot.GetComponentsInChildren<Item>(true).Select(i => i.itemNameEn + ":" + i.count));
+			Assert.Equal(new[] { "AD 'Vityaz':1", "Screw:3", "Medkit:5", "AKM Cartridge:1", "Medkit:1" }, Inv.gridRoot.GetComponentsInChildren<Item>(true).Select(i => i.itemNameEn + ":" + i.count));
 			Assert.Equal("AKM-74", Inv.primaryWeaponSlot.GetComponentsInChildren<Item>(true).Single().itemNameEn);
 			Assert.Equal(Weapons.ak, Weapons.primaryWeapon);
 		}

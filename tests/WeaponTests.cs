@@ -220,12 +220,16 @@ public class WeaponTests : TestBase
 		PickUp(210);
 		Do("wait 0.6", "press ChangeWeapon", "wait 0.6");
 		Assert.Equal(Weapons.ak, Weapons.curWeapon);
-		Do("press F12", "press F5", "wait 1.1", "wait 0.1", "click Start", "wait 1.1");
+		Do("press F12");
+		Assert.True(Weapons.bolt.activeSelf);
+		Do("press F5", "wait 1.1", "wait 0.1", "click Start", "wait 1.1");
 		Assert.Equal("Level", Scene);
 		Assert.Equal((Weapons.ak, Weapons.pm, Weapons.ak), (Weapons.primaryWeapon, Weapons.secondaryWeapon, Weapons.curWeapon));
 		Assert.NotNull(Weapons.spetial);
 		Assert.Equal(1, Weapons.bolt.GetComponent<ThrowBolt>().bolts);
 		Assert.Equal(27, Ak.currentAmmo);
 		Assert.True(Weapons.ak.activeSelf);
+		Do("wait 0.6", "press ChangeWeapon", "wait 0.6", "press ChangeWeapon", "wait 0.6", "press ChangeWeapon", "wait 0.6", "press Fire");
+		Assert.Equal(0, Weapons.bolt.GetComponent<ThrowBolt>().bolts);
 	}
 }
