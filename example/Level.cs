@@ -130,13 +130,15 @@ public static partial class Scenes
 		var weaponImage = Ui("WeaponImage", hud, typeof(Image)).GetComponent<Image>();
 		var bullets = Label("Bullets", hud);
 
-		var manager = Child("WeaponManager", camera, new Vector3(0, -0.2f, 0.3f), typeof(CameraShake)).AddComponent<WeaponManager>();
+		// The sway sits on a holder of its own, which no other script moves or turns.
+		var sway = Child("Sway", camera, Vector3.zero, typeof(RotationDelay));
+		var manager = Child("WeaponManager", sway, new Vector3(0, -0.2f, 0.3f), typeof(CameraShake)).AddComponent<WeaponManager>();
 		manager.animDraw = "Draw";
 		manager.soundDraw = new AudioClip("Draw", 0.5f);
 		var particles = new[] { "Ground", "Blood", "Concrete", "Metal", "Wood", "Untagged" }.ToDictionary(n => n, n => Prefab(n + "Particle", typeof(ParticleSystem)).transform);
 		Weapon Gun(string name, int clip, int reserve, float fireRate)
 		{
-			var go = Child(name, manager.gameObject, Vector3.zero, typeof(Weapon), typeof(Animation), typeof(RotationDelay));
+			var go = Child(name, manager.gameObject, Vector3.zero, typeof(Weapon), typeof(Animation));
 			var w = go.GetComponent<Weapon>();
 			w.player = controller; w.crosshairObj = crosshair; w.hitMarker = hitMarker; w.weaponImg = weaponImage; w.bulletText = bullets;
 			w.weaponSprite = new Sprite(name);

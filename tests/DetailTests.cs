@@ -10,30 +10,30 @@ public class DetailTests : TestBase
 	static bool Active(string name) => Obj(name) != null;
 	static bool Loaded(string scene) => Engine.LoadedSceneNames.Contains(scene);
 
-	static void Distances(params float[] distances)
-	{
-		Find<LODSettings>().levelOfDetailDistances = distances;
-		Do("wait 0.3");
-	}
-
+	// The level walks straight ahead from the spawn point, past the occluded objects (z 15), the lamp
+	// and the tree (z 20) and the grove (z 25) up to the Village (z 30), 3 units a second.
 	[Fact]
 	public void LightsAndGroupsFollowLODSettingsAndStreamTheGroupScene()
 	{
 		Start("3");
 		Do("wait 0.3");
-		Assert.Equal((true, false), (Active("LampLight"), Active("LampLODLight")));
-		Assert.Equal((true, false), (Active("VillageNear"), Active("VillageFar")));
-		Assert.True(Loaded("Village"));
-		Distances(2, 3);
 		Assert.Equal((false, false), (Active("LampLight"), Active("LampLODLight")));
 		Assert.Equal((false, true), (Active("VillageNear"), Active("VillageFar")));
 		Assert.False(Loaded("Village"));
-		Assert.Null(Obj("VillageHouse"));
-		Distances(2, 10);
+		Do("axis Vertical 1", "wait 4");
 		Assert.Equal((true, true), (Active("LampLight"), Active("LampLODLight")));
+		Do("wait 2");
+		Assert.Equal((true, false), (Active("LampLight"), Active("LampLODLight")));
+		Assert.False(Loaded("Village"));
+		Do("wait 3");
 		Assert.Equal((true, false), (Active("VillageNear"), Active("VillageFar")));
 		Assert.True(Loaded("Village"));
 		Assert.NotNull(Obj("VillageHouse"));
+		Do("axis Vertical -1", "wait 9", "axis Vertical 0");
+		Assert.Equal((false, true), (Active("VillageNear"), Active("VillageFar")));
+		Assert.False(Loaded("Village"));
+		Assert.Null(Obj("VillageHouse"));
+		Assert.Equal((false, false), (Active("LampLight"), Active("LampLODLight")));
 	}
 
 	[Fact]
@@ -42,10 +42,8 @@ public class DetailTests : TestBase
 		Start("3");
 		var rock = Obj("Rock").GetComponent<MeshRenderer>();
 		Do("wait 0.3");
-		Assert.True(Active("BarrelMesh") && Active("FenceMesh") && rock.enabled);
-		Distances(2, 3);
 		Assert.False(Active("BarrelMesh") || Active("FenceMesh") || rock.enabled);
-		Distances(5.5f, 10);
+		Do("axis Vertical 1", "wait 3", "axis Vertical 0", "wait 0.3");
 		Assert.True(Active("BarrelMesh") && Active("FenceMesh") && rock.enabled);
 		Face(180);
 		Do("wait 0.3");
@@ -57,23 +55,19 @@ public class DetailTests : TestBase
 	{
 		Start("3");
 		var tree = Find<TreeLOD>();
-		var grove = Find<TreeLODGroup>();
 		Do("wait 0.3");
-		Assert.Equal((true, true, false), (tree.GetComponent<MeshRenderer>().enabled, Active("TreeDetail"), Active("TreeFar")));
-		Assert.True(Active("GroveTree1") && Active("GroveTree3"));
-		tree.distance = 2;
-		grove.showedDistance = 3;
-		Do("wait 0.3");
+		Assert.False(tree.GetComponent<MeshRenderer>().enabled || Active("GroveTree1") || Active("GroveTree3"));
+		Do("axis Vertical 1", "wait 3", "axis Vertical 0", "wait 0.3");
 		Assert.Equal((false, false, false, true), (tree.GetComponent<MeshRenderer>().enabled, tree.GetComponent<MeshCollider>().enabled, Active("TreeDetail"), Active("TreeFar")));
-		Assert.False(Active("GroveTree1") || Active("GroveTree2") || Active("GroveTree3"));
-		tree.showedDistance = 3;
-		grove.showedDistance = 10;
-		Do("wait 0.3");
+		Assert.False(Active("GroveTree1"));
+		Do("axis Vertical -1", "wait 3", "axis Vertical 0", "wait 0.3");
 		Assert.False(Active("TreeDetail") || Active("TreeFar"));
+		Do("axis Vertical 1", "wait 5", "axis Vertical 0", "wait 0.3");
+		Assert.Equal((true, true, true, false), (tree.GetComponent<MeshRenderer>().enabled, tree.GetComponent<MeshCollider>().enabled, Active("TreeDetail"), Active("TreeFar")));
 		Assert.True(Active("GroveTree1") && Active("GroveTree3"));
 		Face(180);
 		Do("wait 0.3");
-		Assert.False(Active("GroveTree1") || Active("GroveTree3"));
+		Assert.False(Active("GroveTree1") || Active("GroveTree3") || tree.GetComponent<MeshRenderer>().enabled);
 	}
 
 	[Fact]

@@ -155,7 +155,7 @@ public class WeaponTests : TestBase
 		Assert.Equal(60, Find<Camera>().fieldOfView, 1);
 		Assert.Equal(0, blur.intensity, 2);
 		float y = Weapons.ak.transform.localEulerAngles.y;
-		Assert.InRange(y, 20, 40);
+		Assert.InRange(y, 39, 40);
 		Do("axis Run 0", "wait 1.5");
 		Assert.True(Ak.crosshairObj.enabled);
 		Assert.InRange(Weapons.ak.transform.localEulerAngles.y, 0, 5);
@@ -205,11 +205,14 @@ public class WeaponTests : TestBase
 		Do("press Flashlight");
 		Assert.Null(Obj("FlashlightLight"));
 
+		// The gun's roll as the camera sees it.
+		float Roll() => Mathf.Repeat((Quaternion.Inverse(Find<Camera>().transform.rotation) * Weapons.ak.transform.rotation).eulerAngles.z + 180, 360) - 180;
 		Do("axis Horizontal 1", "wait 1");
-		float tilt = Weapons.ak.transform.localEulerAngles.z;
-		Assert.InRange(tilt, 1, 20);
+		Assert.InRange(Roll(), 1, 20);
+		Do("axis Horizontal -1", "wait 2");
+		Assert.InRange(Roll(), -20, -1);
 		Do("axis Horizontal 0", "wait 3");
-		Assert.True(System.Math.Min(Weapons.ak.transform.localEulerAngles.z, 360 - Weapons.ak.transform.localEulerAngles.z) < 1);
+		Assert.InRange(Roll(), -1, 1);
 	}
 
 	[Fact]
