@@ -1172,9 +1172,9 @@ public class Inventory: MonoBehaviour
     //метод очистки продолжение
     private void ClearGrid(GameObject root)
     {
-        foreach (Transform child in root.transform)
+        for (int i = root.transform.childCount - 1; i >= 0; i--)
         {
-           DestroyImmediate(child.gameObject);
+           DestroyImmediate(root.transform.GetChild(i).gameObject);
         }
 
         ScanForMerchant();

@@ -60,7 +60,8 @@ namespace UnityEngine
 
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+		// Walks the live children by index, so destroying the current child now skips the next one.
+		public IEnumerator GetEnumerator() { for (int i = 0; i < childCount; i++) yield return GetChild(i); }
 	}
 
 	public class RectTransform : Transform
