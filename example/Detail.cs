@@ -7,9 +7,8 @@ public static partial class Scenes
 {
 	static void Detail(GameObject hud)
 	{
-		// The scripts compare squared distances with Mathf.Pow(d, d), so these inspector values put the
-		// switches at about 5.2 and 11.3 units (LODSettings), and at 7.2 and 14.2 units (the trees).
-		new GameObject("LODSettings").AddComponent<LODSettings>().levelOfDetailDistances = new[] { 3f, 3.7f };
+		// LODSettings and the trees keep their default distances: 5.5 and 10 units, and 5.6 and 10.
+		new GameObject("LODSettings").AddComponent<LODSettings>();
 
 		var lamp = new GameObject("StreetLamp");
 		lamp.transform.position = new Vector3(3, 3, 20);
@@ -33,16 +32,14 @@ public static partial class Scenes
 		new GameObject("Rock", typeof(MeshRenderer), typeof(OcclusionForStatic)).transform.position = new Vector3(4, 0.5f, 15);
 
 		var tree = new GameObject("Tree", typeof(MeshRenderer), typeof(MeshCollider));
-		tree.transform.position = new Vector3(-4, 2, 20);
+		tree.transform.position = new Vector3(-2, 2, 20);
 		Child("TreeDetail", tree, Vector3.zero);
 		Child("TreeFar", tree, Vector3.zero).SetActive(false);
-		var treeLod = tree.AddComponent<TreeLOD>();
-		treeLod.distance = 3.3f; treeLod.showedDistance = 3.9f;
+		tree.AddComponent<TreeLOD>();
 		var grove = new GameObject("Grove", typeof(MeshRenderer));
 		grove.transform.position = new Vector3(5, 2, 25);
 		for (int i = 1; i <= 3; i++) Child("GroveTree" + i, grove, new Vector3(i, 0, 0));
-		var groveLod = grove.AddComponent<TreeLODGroup>();
-		groveLod.distance = 3.3f; groveLod.showedDistance = 3.9f;
+		grove.AddComponent<TreeLODGroup>();
 
 		var bunker = new GameObject("BunkerEntrance", typeof(MeshRenderer));
 		bunker.transform.position = new Vector3(0, 1, 40);

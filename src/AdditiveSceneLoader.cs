@@ -69,7 +69,7 @@ public class AdditiveSceneLoader : MonoBehaviour {
 	void Unload(){
 
 		// The default name "Scene" marks a loader with no scene assigned.
-		if (sceneName != "Scene") {
+		if (sceneName != "Scene" && loaded) {
 			SceneManager.UnloadSceneAsync (sceneName);
 			loaded = false;
 			StopAllCoroutines ();

@@ -44,7 +44,7 @@ public class LevelOfDetailGroup : MonoBehaviour {
 			// When several thresholds pass, later indices run last, so the highest passing index
 			// stays active. LODElements needs at least as many entries as lodDistances.
 			for (int i = 0; i < LODSettings.lodDistances.Length; i++) {
-				if (Mathf.Pow (LODSettings.lodDistances [i], LODSettings.lodDistances [i]) < distance) {
+				if (Mathf.Pow (LODSettings.lodDistances [i], 2) < distance) {
 					foreach (GameObject item in LODElements) {
 						if (item.activeSelf && item != LODElements[i]) {
 							item.SetActive (false);
@@ -72,7 +72,7 @@ public class LevelOfDetailGroup : MonoBehaviour {
 
 
 	void Unload () {
-		if (sceneName != "Scene") {
+		if (sceneName != "Scene" && loaded) {
 			SceneManager.UnloadSceneAsync (sceneName);
 			loaded = false;
 		}

@@ -32,7 +32,7 @@ public class LightLOD : MonoBehaviour {
 
 			// From the first threshold outward, both lights are switched on. Nearer than that,
 			// only the LOD light is turned off.
-			if ((myTransform.position-cameraTransform.position).sqrMagnitude >= Mathf.Pow(LODSettings.lodDistances[0], LODSettings.lodDistances[0])) {
+			if ((myTransform.position-cameraTransform.position).sqrMagnitude >= Mathf.Pow(LODSettings.lodDistances[0], 2)) {
 				if(!light.activeSelf)
 					light.SetActive(true);
 
@@ -44,7 +44,7 @@ public class LightLOD : MonoBehaviour {
 
 			// This check runs second, so beyond the far threshold it overrides the first block and
 			// turns both lights off.
-			if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], LODSettings.lodDistances[1])){
+			if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], 2)){
 				if(!light.activeSelf)
 					light.SetActive(true);
 			} else {

@@ -12,13 +12,15 @@ public class Occlusion : MonoBehaviour {
 	private Transform cameraTransform;
 	private GameObject myGameObject;
 	private RaycastHit hit;
+	private Bounds bounds;
 
 	void Awake(){
 		// The first child must exist and carry a MeshRenderer, because the visibility test reads
 		// that renderer's bounds.
 		myTransform = transform.GetChild (0);
 		myGameObject = myTransform.gameObject;
-		cameraTransform = Camera.main.transform;
+		if (Camera.main)
+			cameraTransform = Camera.main.transform;
 	}
 
 	public bool checkVisible(){
@@ -26,8 +28,12 @@ public class Occlusion : MonoBehaviour {
 			cameraTransform = Camera.main.transform;
 		}
 
+		// A hidden child's renderer has empty bounds, so the test keeps the last bounds it had while
+		// shown.
+		if (myGameObject.activeSelf)
+			bounds = myGameObject.GetComponent<MeshRenderer>().bounds;
 		var planes = GeometryUtility.CalculateFrustumPlanes(Camera.main);
-		if (GeometryUtility.TestPlanesAABB(planes, myGameObject.GetComponent<MeshRenderer>().bounds)) {
+		if (GeometryUtility.TestPlanesAABB(planes, bounds)) {
 			return true;
 		}
 
@@ -49,8 +55,14 @@ public class Occlusion : MonoBehaviour {
 	IEnumerator LODLoad(){
 		while(true){
 
+			// The camera may be missing in edit mode. The loop waits for a camera instead of
+			// failing.
+			while (!Camera.main) {
+				yield return new WaitForSeconds (.2f);
+			}
+
 			if (checkVisible()) {
-				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], LODSettings.lodDistances[1])){
+				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], 2)){
 					if(myGameObject.activeSelf == false)
 						myGameObject.SetActive(true);
 				} else {

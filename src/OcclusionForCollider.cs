@@ -17,7 +17,8 @@ public class OcclusionForCollider : MonoBehaviour {
 		myTransform = transform;
 		// This is the child that gets toggled. The parent must hold the Collider.
 		myGameObject = myTransform.GetChild (0).gameObject;
-		cameraTransform = Camera.main.transform;
+		if (Camera.main)
+			cameraTransform = Camera.main.transform;
 	}
 
 	public bool checkVisible(){
@@ -48,8 +49,14 @@ public class OcclusionForCollider : MonoBehaviour {
 	IEnumerator LODLoad(){
 		while(true){
 		
+			// The camera may be missing in edit mode. The loop waits for a camera instead of
+			// failing.
+			while (!Camera.main) {
+				yield return new WaitForSeconds (.2f);
+			}
+
 			if (checkVisible()) {
-				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], LODSettings.lodDistances[1])){
+				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], 2)){
 					if(myGameObject.activeSelf == false)
 						myGameObject.SetActive(true);
 				} else {

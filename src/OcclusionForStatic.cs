@@ -16,7 +16,8 @@ public class OcclusionForStatic : MonoBehaviour {
 	void Awake(){
 		myTransform = transform;
 		myMeshRenderer = myTransform.gameObject.GetComponent<MeshRenderer>();
-		cameraTransform = Camera.main.transform;
+		if (Camera.main)
+			cameraTransform = Camera.main.transform;
 	}
 
 	public bool checkVisible(){
@@ -47,10 +48,16 @@ public class OcclusionForStatic : MonoBehaviour {
 	IEnumerator LODLoad(){
 		while(true){
 		
+			// The camera may be missing in edit mode. The loop waits for a camera instead of
+			// failing.
+			while (!Camera.main) {
+				yield return new WaitForSeconds (.2f);
+			}
+
 			if (checkVisible()) {
 				// The renderer shows only when the object is inside the frustum and within the far
 				// LOD threshold. Otherwise it is hidden.
-				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], LODSettings.lodDistances[1])){
+				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], 2)){
 					if(myMeshRenderer.enabled == false)
 						myMeshRenderer.enabled = true;
 				} else if (myMeshRenderer.enabled == true) {

@@ -64,19 +64,18 @@ public class TreeLOD : MonoBehaviour {
 			// version.
 			if (cameraTransform && objects.Length >= 2) {
 				if (checkVisible ()) {
-					if ((myTransform.position - cameraTransform.position).sqrMagnitude >= Mathf.Pow (showedDistance, showedDistance)) {
+					if ((myTransform.position - cameraTransform.position).sqrMagnitude >= Mathf.Pow (showedDistance, 2)) {
 						meshRenderer.enabled = false;
 						// The collider follows the renderer, so only trees shown in the near state
 						// can be collided with.
 						meshCollider.enabled = false;
-						// If child 1 is active, at least one child is on, so every child is
-						// switched off.
-						if (objects [1].activeSelf) {
-							for (int i = 0; i <= transform.childCount - 1; i++) {
+						// If either child is active, every child is switched off.
+						if (objects [0].activeSelf || objects [1].activeSelf) {
+							for (int i = 0; i <= objects.Length - 1; i++) {
 								objects [i].SetActive (false);
 							}
 						}
-					} else if ((myTransform.position - cameraTransform.position).sqrMagnitude <= Mathf.Pow (distance, distance)) {
+					} else if ((myTransform.position - cameraTransform.position).sqrMagnitude <= Mathf.Pow (distance, 2)) {
 						if (!meshRenderer.enabled) {
 							meshRenderer.enabled = true;
 							meshCollider.enabled = true;
@@ -104,9 +103,7 @@ public class TreeLOD : MonoBehaviour {
 						meshRenderer.enabled = false;
 						meshCollider.enabled = false;
 					}
-					// This loop uses objects.Length, while the far branch uses the live
-					// childCount.
-					if (objects [1].activeSelf) {
+					if (objects [0].activeSelf || objects [1].activeSelf) {
 						for (int i = 0; i <= objects.Length - 1; i++) {
 							objects [i].SetActive (false);
 						}

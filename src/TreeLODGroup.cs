@@ -16,7 +16,8 @@ public class TreeLODGroup : MonoBehaviour {
 
 	void Awake(){
 		myTransform = transform;
-		cameraTransform = Camera.main.transform;
+		if (Camera.main)
+			cameraTransform = Camera.main.transform;
 		mesh = gameObject.GetComponent<MeshRenderer>();
 	}
 
@@ -48,8 +49,14 @@ public class TreeLODGroup : MonoBehaviour {
 	IEnumerator LODLoad(){
 		while(true){
 		
+			// The camera may be missing in edit mode. The loop waits for a camera instead of
+			// failing.
+			while (!Camera.main) {
+				yield return new WaitForSeconds (.2f);
+			}
+
 			if (checkVisible ()) {
-				if ((myTransform.position - cameraTransform.position).sqrMagnitude <= Mathf.Pow (showedDistance, showedDistance)) {
+				if ((myTransform.position - cameraTransform.position).sqrMagnitude <= Mathf.Pow (showedDistance, 2)) {
 					// Child 0's active state stands for the whole group, so it is toggled only on
 					// a change.
 					if(!myTransform.GetChild(0).gameObject.activeSelf){

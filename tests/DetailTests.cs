@@ -34,6 +34,8 @@ public class DetailTests : TestBase
 		Assert.False(Loaded("Village"));
 		Assert.Null(Obj("VillageHouse"));
 		Assert.Equal((false, false), (Active("LampLight"), Active("LampLODLight")));
+		Do("axis Vertical 1", "wait 9");
+		Assert.True(Loaded("Village"));
 	}
 
 	[Fact]
@@ -48,6 +50,9 @@ public class DetailTests : TestBase
 		Face(180);
 		Do("wait 0.3");
 		Assert.False(Active("BarrelMesh") || Active("FenceMesh") || rock.enabled);
+		Face(0);
+		Do("wait 0.3");
+		Assert.True(Active("BarrelMesh") && Active("FenceMesh") && rock.enabled);
 	}
 
 	[Fact]
@@ -57,7 +62,7 @@ public class DetailTests : TestBase
 		var tree = Find<TreeLOD>();
 		Do("wait 0.3");
 		Assert.False(tree.GetComponent<MeshRenderer>().enabled || Active("GroveTree1") || Active("GroveTree3"));
-		Do("axis Vertical 1", "wait 3", "axis Vertical 0", "wait 0.3");
+		Do("axis Vertical 1", "wait 4", "axis Vertical 0", "wait 0.3");
 		Assert.Equal((false, false, false, true), (tree.GetComponent<MeshRenderer>().enabled, tree.GetComponent<MeshCollider>().enabled, Active("TreeDetail"), Active("TreeFar")));
 		Assert.False(Active("GroveTree1"));
 		Do("axis Vertical -1", "wait 3", "axis Vertical 0", "wait 0.3");
@@ -67,12 +72,14 @@ public class DetailTests : TestBase
 		Assert.True(Active("GroveTree1") && Active("GroveTree3"));
 		Face(180);
 		Do("wait 0.3");
-		Assert.False(Active("GroveTree1") || Active("GroveTree3") || tree.GetComponent<MeshRenderer>().enabled);
+		Assert.False(Active("GroveTree1") || Active("GroveTree3") || tree.GetComponent<MeshRenderer>().enabled || Active("TreeDetail"));
 	}
 
 	[Fact]
 	public void AdditiveLoaderFollowsDistanceAndView()
 	{
+		var errors = new System.IO.StringWriter();
+		System.Console.SetError(errors);
 		Start("3");
 		Do("wait 0.1");
 		Assert.False(Loaded("Bunker"));
@@ -91,6 +98,10 @@ public class DetailTests : TestBase
 		Face(180);
 		Do("wait 2.1");
 		Assert.False(Loaded("Bunker"));
+		Do("wait 2.1", "press Pause", "click Menu", "wait 1.1");
+		Assert.Equal("MainMenu", Scene);
+		System.Console.SetError(new System.IO.StreamWriter(System.Console.OpenStandardError()) { AutoFlush = true });
+		Assert.Equal("", errors.ToString());
 	}
 
 	[Fact]

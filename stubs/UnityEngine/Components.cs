@@ -47,7 +47,8 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Vector3 size = Vector3.one;
 		public Rendering.LightProbeUsage lightProbeUsage = Rendering.LightProbeUsage.BlendProbes;
-		public Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size));
+		// An inactive object's renderer has empty bounds at the origin.
+		public Bounds bounds => gameObject.activeInHierarchy ? new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size)) : new Bounds();
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }

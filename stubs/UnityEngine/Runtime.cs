@@ -44,6 +44,7 @@ namespace UnityEngine
 	{
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
+		public int fingerId;
 	}
 
 	public static class Input
@@ -150,6 +151,7 @@ namespace UnityEngine.SceneManagement
 
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
+			if (!Engine.LoadedSceneNames.Contains(sceneName)) throw new System.ArgumentException("Scene to unload is invalid");
 			Engine.Unload(sceneName);
 			return new AsyncOperation { progress = 1, isDone = true };
 		}
