@@ -51,7 +51,8 @@ public static partial class Scenes
 		var inventory = Inventory(hud, inventoryPanel, player);
 		var library = new GameObject("ItemsLibrary").AddComponent<ItemsLibrary>();
 		library.library = cards.Values.ToArray();
-		// The grid starts with a detector card and screw cards: pickups add neither as a card.
+		// The grid starts with a detector card and screw cards: the level has no detector pickup, and a
+		// screw pickup adds a bolt, not a card.
 		foreach (var (name, count) in new[] { ("AD 'Vityaz'", 1), ("Screw", 3) })
 		{
 			var card = Object.Instantiate(cards[name], inventory.gridRoot.transform);

@@ -688,6 +688,10 @@ public class Inventory: MonoBehaviour
                 }
                 weaponManager.bolt.GetComponent<ThrowBolt>().bolts++;
             }
+            else
+            {
+                Add(itemType);
+            }
         }
         //если предмет не позиционируется как боеприпасы и стратегический - общий метод
         else
@@ -978,10 +982,11 @@ public class Inventory: MonoBehaviour
                 if (applyedItem.itemNameEn == "AKM-74")
                 {
                     weaponManager.primaryWeapon = null;
-                    // The slot reference is cleared before WeaponSwitch runs, and the slot card is
-                    // destroyed afterwards.
+                    // The slot reference is cleared before WeaponSwitch runs. The slot's weapon goes
+                    // back to the grid as a card, and so does the used card.
                     weaponManager.WeaponSwitch();
 
+                    AddItem(itemsLibrary.GetItem(primaryWeaponSlot.transform.GetChild(0).GetComponent<Item>().itemNameEn).gameObject);
                     DestroyImmediate(primaryWeaponSlot.transform.GetChild(0).gameObject);
 
                     AddItem(weaponManager.invAK);
@@ -991,6 +996,7 @@ public class Inventory: MonoBehaviour
                     weaponManager.primaryWeapon = null;
                     weaponManager.WeaponSwitch();
                     
+                    AddItem(itemsLibrary.GetItem(primaryWeaponSlot.transform.GetChild(0).GetComponent<Item>().itemNameEn).gameObject);
                     DestroyImmediate(primaryWeaponSlot.transform.GetChild(0).gameObject);
 
                     AddItem(weaponManager.invPM);
@@ -1003,6 +1009,7 @@ public class Inventory: MonoBehaviour
                     weaponManager.secondaryWeapon = null;
                     weaponManager.WeaponSwitch();
 
+                    AddItem(itemsLibrary.GetItem(secondaryWeaponSlot.transform.GetChild(0).GetComponent<Item>().itemNameEn).gameObject);
                     DestroyImmediate(secondaryWeaponSlot.transform.GetChild(0).gameObject);
 
                     AddItem(weaponManager.invAK);
@@ -1012,6 +1019,7 @@ public class Inventory: MonoBehaviour
                     weaponManager.secondaryWeapon = null;
                     weaponManager.WeaponSwitch();
 
+                    AddItem(itemsLibrary.GetItem(secondaryWeaponSlot.transform.GetChild(0).GetComponent<Item>().itemNameEn).gameObject);
                     DestroyImmediate(secondaryWeaponSlot.transform.GetChild(0).gameObject);
 
                     AddItem(weaponManager.invPM);

@@ -23,7 +23,7 @@ public class MyInventory : MonoBehaviour {
 		if(item.GetComponent<ItemClass>()!=null){
 			ItemClass itemType = item.GetComponent<ItemClass>();
 			// This counts all free cells, not contiguous ones, so passing it does not guarantee
-			// the item fits.
+			// the item fits. Each place is then checked cell by cell, from a fresh count.
 			if (SlotsRemaining () >= itemType.height * itemType.width) {
 				bool foundSlot = false;
 				bool firstFound = true;
@@ -31,16 +31,16 @@ public class MyInventory : MonoBehaviour {
 				for (int i=0; i<gridWidth-(itemType.width-1); i++) {
 					for (int j=0; j<gridHeight-(itemType.height-1); j++) {
 						if (myInventory [i+(gridHeight*j)] == null && foundSlot == false) {
-							int totalItemSlots = (itemType.height + itemType.width);
+							int totalItemSlots = (itemType.height * itemType.width);
 							for (int itemX=0; itemX<itemType.width; itemX++) {
 								if (myInventory [i+(gridHeight*j)+itemX] == null && foundSlot == false) {
 									for (int itemY=0; itemY<itemType.height; itemY++) {
-										if (myInventory [i+((gridHeight*j)+(itemY))+itemX] == null) {
+										if (myInventory [i+(gridHeight*(j+itemY))+itemX] == null) {
 											if (firstFound) {
 												firstFound = false;
 												slot=i+(gridWidth*j);
 											}
-											itemsFound +=2;
+											itemsFound +=1;
 											if (itemsFound == totalItemSlots) {
 												foundSlot = true;
 												break;
@@ -52,13 +52,17 @@ public class MyInventory : MonoBehaviour {
 							if (itemsFound >= totalItemSlots) {
 								foundSlot = true;
 								break;
+							} else {
+								slot = -1;
+								firstFound = true;
+								itemsFound = 0;
 							}
 						}
 					}
 				}
 			}
-			// An empty grid always places at cell 0.
-			if (SlotsRemaining () == myInventory.Length) {
+			// An empty grid places at cell 0 whatever fits in it.
+			if (SlotsRemaining () == myInventory.Length && itemType.width <= gridWidth && itemType.height <= gridHeight) {
 				slot = 0;
 			}
 			if (slot > -1) {
@@ -80,7 +84,7 @@ public class MyInventory : MonoBehaviour {
 		GUI.Label (new Rect (5, 25, 90, 20), "Width: ");
 		txtWidth = GUI.TextField (new Rect (55, 25, 90, 20), txtWidth);
 		if (GUI.Button (new Rect (5, 55, 100, 30), "Add an Item")) {
-			GameObject newItem = Instantiate(new GameObject("New Item")) as GameObject;
+			GameObject newItem = new GameObject("New Item");
 			newItem.AddComponent<ItemClass>();
 			ItemClass tempItem = newItem.GetComponent<ItemClass>();
 			// int.Parse throws on an empty or non-numeric field.

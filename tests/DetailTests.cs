@@ -204,9 +204,10 @@ public class DetailTests : TestBase
 	{
 		Start("Grid");
 		Do("type 0 2", "type 1 2", "click Add an Item", "type 0 1", "type 1 3", "click Add an Item");
+		Do("type 0 2", "type 1 1", "click Add an Item", "type 0 3", "type 1 2", "click Add an Item", "type 0 3", "type 1 1", "click Add an Item");
 		var drawn = GUI.LastFrame.Where(d => d.kind == "texture").ToList();
-		Assert.Equal(new[] { "(20, 100, 60x60)", "(20, 160, 90x30)" }, drawn.Where(d => d.text == "Item").Select(d => d.rect.ToString()));
-		Assert.Equal(93, drawn.Count(d => d.text == "Cell"));
+		Assert.Equal(new[] { "(20, 100, 60x60)", "(20, 160, 90x30)", "(20, 190, 30x60)", "(20, 250, 60x90)", "(80, 190, 30x90)" }, drawn.Where(d => d.text == "Item").Select(d => d.rect.ToString()));
+		Assert.Equal(82, drawn.Count(d => d.text == "Cell"));
 		Do("click Clear");
 		Assert.Equal(100, GUI.LastFrame.Count(d => d.text == "Cell"));
 	}

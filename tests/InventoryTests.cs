@@ -162,6 +162,8 @@ public class InventoryTests : TestBase
 		Assert.Equal((1, 2), (Weapons.bolt.GetComponent<ThrowBolt>().bolts, Card("Screw").count));
 		Assert.Equal((Weapons.spetial, Weapons.detector), (Weapons.curWeapon, Weapons.detector));
 		Assert.True(Weapons.detector.activeInHierarchy);
+		Inv.AddItem(library.GetItem("AD 'Vityaz'").gameObject);
+		Assert.Equal(1, Card("AD 'Vityaz'").count);
 
 		Do("click Close");
 		PickUp(90); PickUp(120); PickUp(150);
@@ -169,13 +171,20 @@ public class InventoryTests : TestBase
 		int packs = Card("AKM Cartridge").count;
 		Do("click Grid/AKM Cartridge", "click Use");
 		Assert.Equal(packs, Card("AKM Cartridge").count);
-		Do("click Grid/AKM-74", "click Use", "click Grid/PM", "click Use");
-		Assert.Equal((Weapons.ak, Weapons.pm), (Weapons.primaryWeapon, Weapons.secondaryWeapon));
-		Assert.Equal("AKM-74", Inv.primaryWeaponSlot.GetComponentsInChildren<Item>(true).Single().itemNameEn);
+		Do("click Grid/PM", "click Use", "click Grid/AKM-74", "click Use");
+		Assert.Equal((Weapons.pm, Weapons.ak), (Weapons.primaryWeapon, Weapons.secondaryWeapon));
+		Assert.Equal("PM", Inv.primaryWeaponSlot.GetComponentsInChildren<Item>(true).Single().itemNameEn);
 		Weapons.ak.GetComponent<Weapon>().ammoInInventory = 60;
 		Do("click Grid/AKM Cartridge", "click Use");
 		Assert.Equal(90, Weapons.ak.GetComponent<Weapon>().ammoInInventory);
 		Assert.Empty(Cards("Grid", "AKM Cartridge"));
+
+		// A weapon card used with both slots full puts the primary weapon back in the grid.
+		Inv.AddItem(Weapons.invAK);
+		Do("click Grid/AKM-74", "click Use");
+		Assert.Equal((null, Weapons.ak), (Weapons.primaryWeapon, Weapons.secondaryWeapon));
+		Assert.Equal(0, Inv.primaryWeaponSlot.transform.childCount);
+		Assert.Equal((1, 1), (Cards("Grid", "PM").Length, Cards("Grid", "AKM-74").Length));
 	}
 
 	[Fact]
