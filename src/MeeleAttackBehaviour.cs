@@ -113,7 +113,7 @@ public class MeeleAttackBehaviour : AIPath
 				}
 				// Read after the move, so the animation reflects the speed the controller actually
 				// reached.
-				velocity = controller.velocity; //устанавливаем velocity в значение скорости контроллера
+				velocity = controller != null ? controller.velocity : Vector3.zero; //устанавливаем velocity в значение скорости контроллера
 				
 			} else {
 				velocity = Vector3.zero; //а если мы не можем двигаться, объявляем вектор нулевым
@@ -131,7 +131,7 @@ public class MeeleAttackBehaviour : AIPath
 
 				anim.Blend (walk,1,0.2f);
 				
-				anim [idle].speed = relVelocity.z * animationSpeed; //при передвижении увеличивает скорость анимации
+				anim [walk].speed = relVelocity.z * animationSpeed; //при передвижении увеличивает скорость анимации
 				
 			}
 			

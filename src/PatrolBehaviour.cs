@@ -56,7 +56,7 @@ public class PatrolBehaviour : AIPath { //наследуемся от AIPath.cs
 				Debug.LogWarning ("No NavmeshController or CharacterController attached to GameObject"); //выводим соответствующее сообщение
 
 			}
-			velocity = controller.velocity; //устанавливаем velocity в значение скорости контроллера
+			velocity = controller != null ? controller.velocity : Vector3.zero; //устанавливаем velocity в значение скорости контроллера
 				
 		} else {
 			velocity = Vector3.zero; //а если мы не можем двигаться, объявляем вектор нулевым
@@ -74,7 +74,7 @@ public class PatrolBehaviour : AIPath { //наследуемся от AIPath.cs
 
 			anim.Blend (walk,1,0.2f);
 				
-			anim [idle].speed = relVelocity.z * animationSpeed; //при передвижении увеличивает скорость анимации
+			anim [walk].speed = relVelocity.z * animationSpeed; //при передвижении увеличивает скорость анимации
 				
 		}
 			

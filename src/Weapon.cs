@@ -325,8 +325,9 @@ public class Weapon : MonoBehaviour {
         fireLight.enabled = true;
         
         //Animation
-        anim.Rewind(shoot[Random.Range(0, shoot.Length)].name);
-        anim.CrossFade (shoot[Random.Range(0, shoot.Length - 1)].name, 0.1f);
+        int shootIndex = Random.Range(0, shoot.Length);
+        anim.Rewind(shoot[shootIndex].name);
+        anim.CrossFade (shoot[shootIndex].name, 0.1f);
         
         // Fire Rate
 		if(fireRateTimer < Time.time){
@@ -386,8 +387,9 @@ public class Weapon : MonoBehaviour {
         
         //Animation
         //Play random shooting animation
-        anim.Rewind(shoot[Random.Range(0, shoot.Length)].name);
-        anim.CrossFade (shoot[Random.Range(0, shoot.Length - 1)].name, 0.1f);
+        int shootIndex = Random.Range(0, shoot.Length);
+        anim.Rewind(shoot[shootIndex].name);
+        anim.CrossFade (shoot[shootIndex].name, 0.1f);
         
         // Fire Rate
 		if(fireRateTimer < Time.time){
@@ -555,9 +557,11 @@ public class Weapon : MonoBehaviour {
     	
     	//Lerp blur
     	
+    	if(blur){
     	blur.intensity = Mathf.Lerp(blur.intensity, vignette, Time.deltaTime * 10);
     	blur.blurSpread = Mathf.Lerp(blur.blurSpread, blurDistance, Time.deltaTime * 10);
     	blur.blur = Mathf.Lerp(blur.blur, radialBlur, Time.deltaTime * 10);
+    	}
     	
     	//If the player is not running start aiming and scoping in
     	if(aim && player.playerState != PlayerState.Run){
@@ -634,14 +638,14 @@ public class Weapon : MonoBehaviour {
 		if(hit.rigidbody)
 		{
 			
-			hit.rigidbody.AddForceAtPosition(Camera.main.transform.forward * 500, hit.transform.position);
+			hit.rigidbody.AddForceAtPosition(Camera.main.transform.forward * 500, hit.point);
 			
 		}
 		
 		//Untagged particle
 		 if(hit.transform.tag == "Untagged"){
 			
-			 if(groundParticle){
+			 if(untaggedParticle){
 				
 				Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
 				
@@ -655,7 +659,7 @@ public class Weapon : MonoBehaviour {
 		
 		if(hit.transform.tag == "Concrete"){
 			
-			 if(groundParticle){
+			 if(concreteParticle){
 				
 				Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
 				
@@ -669,7 +673,7 @@ public class Weapon : MonoBehaviour {
 		
 		if(hit.transform.tag == "Asphalt"){
 			
-			 if(groundParticle){
+			 if(concreteParticle){
 				
 				Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
 				
@@ -683,7 +687,7 @@ public class Weapon : MonoBehaviour {
 		
 		if(hit.transform.tag == "Wood"){
 			
-			 if(groundParticle){
+			 if(woodParticle){
 				
 				Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
 				
@@ -712,7 +716,7 @@ public class Weapon : MonoBehaviour {
 		if(hit.transform.tag == "Metal"){
 		
 		//Ground
-		 if(groundParticle){
+		 if(metalParticle){
 		 
 		Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
 		
@@ -728,7 +732,7 @@ public class Weapon : MonoBehaviour {
 		
 		 if(bloodParticle != null)//Display particle effect if there is one
 		 {
-         if(hit.transform.gameObject.layer != mask){
+         if(((1 << hit.transform.gameObject.layer) & mask) == 0){
 		 
 		//Blood effect
 		Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;

@@ -88,7 +88,7 @@ public class WeaponMeele : MonoBehaviour{
 			
 			//Add force to the rigidbody
 			if(rayHit.rigidbody){
-				rayHit.rigidbody.AddForceAtPosition(Camera.main.transform.forward * 500,rayHit.transform.position);
+				rayHit.rigidbody.AddForceAtPosition(Camera.main.transform.forward * 500,rayHit.point);
 			}
 			
 			//Hit enemy

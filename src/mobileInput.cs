@@ -29,19 +29,19 @@ using UnityEngine;
 					for (int i = 0; i < Input.touchCount; i++) 
 					{
 						// Only a touch that begins on the right half is tracked, and only one at a
-						// time.
+						// time. It is followed by its finger, as other touches come and go.
 						if (Input.GetTouch (i).phase == TouchPhase.Began && pressed == false) {
 							if (Input.GetTouch (i).position.x > Screen.width / 2) {
-								savedTouch = i;
+								savedTouch = Input.GetTouch (i).fingerId;
 								pressed = true;
 							}
 						}
 
-						if (pressed) {
-							if (Input.GetTouch (savedTouch).phase == TouchPhase.Moved || Input.GetTouch (savedTouch).phase == TouchPhase.Stationary)
-								rotation = Input.GetTouch (savedTouch).deltaPosition;
+						if (pressed && Input.GetTouch (i).fingerId == savedTouch) {
+							if (Input.GetTouch (i).phase == TouchPhase.Moved || Input.GetTouch (i).phase == TouchPhase.Stationary)
+								rotation = Input.GetTouch (i).deltaPosition;
 
-							if (Input.GetTouch (savedTouch).phase == TouchPhase.Canceled || Input.GetTouch (savedTouch).phase == TouchPhase.Ended) {
+							if (Input.GetTouch (i).phase == TouchPhase.Canceled || Input.GetTouch (i).phase == TouchPhase.Ended) {
 								rotation = Vector2.zero;
 								savedTouch = 0;
 								pressed = false;

@@ -158,6 +158,16 @@ public class DetailTests : TestBase
 		Assert.Equal(new Vector2(1, 0), InputManager.look);
 		Touch(1000, TouchPhase.Ended, Vector2.zero);
 		Assert.Equal(Vector2.zero, InputManager.look);
+
+		// The drag follows its finger when a touch before it in the list ends.
+		Input.touches.Clear();
+		Input.touches.Add(new Touch { position = new Vector2(300, 300), phase = TouchPhase.Began });
+		Input.touches.Add(new Touch { position = new Vector2(1000, 300), phase = TouchPhase.Began, fingerId = 1 });
+		Do("wait 0");
+		Input.touches.RemoveAt(0);
+		Input.touches[0] = new Touch { position = new Vector2(1000, 300), phase = TouchPhase.Moved, deltaPosition = new Vector2(1, 0.5f), fingerId = 1 };
+		Do("wait 0");
+		Assert.Equal(new Vector2(0.5f, 0.25f), InputManager.look);
 	}
 
 	[Fact]
