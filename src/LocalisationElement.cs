@@ -9,14 +9,16 @@ using UnityEngine.UI;
 public class LocalisationElement : MonoBehaviour {
 
 	private Localisation localisationClass;
-	private Language savedLanguage;
+	private Language? savedLanguage;
 	private Text text;
 	public int index;
 
 	void Start () {
 		localisationClass = FindObjectOfType<Localisation> ();
 		text = GetComponent<Text> ();
-		Apply ();
+		// Before Localisation has read its strings, Update applies them once they are there.
+		if (localisationClass.english.Length > 0)
+			Apply ();
 	}
 
 	void Update(){

@@ -71,7 +71,8 @@ public class PerfomanceStatistics : MonoBehaviour
 	IEnumerator FPS(){
 		for(;;){
 			
-			currentFPS = accum/frames;
+			if (frames > 0)
+				currentFPS = accum/frames;
 			accum = 0.0F;
 			frames = 0;
 			yield return new WaitForSeconds(frequency);

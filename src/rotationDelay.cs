@@ -72,7 +72,7 @@ public class RotationDelay : MonoBehaviour
 				// The offset is capped at ±maxAmount, e.g. look 1, sensitivity 1, amount 0.02
 				// gives 0.02, within the 0.03 cap.
 				factorX = Mathf.Clamp (InputManager.look.x * Settings.sensetivity * amount, -maxAmount, maxAmount);
-				factorY = Mathf.Clamp (InputManager.look.y * amount, -maxAmount, maxAmount);
+				factorY = Mathf.Clamp (InputManager.look.y * Settings.sensetivity * amount, -maxAmount, maxAmount);
 			}
 			else {
 				factorX = -Mathf.Clamp (InputManager.look.x * Settings.sensetivity * amount, -maxAmount, maxAmount);
