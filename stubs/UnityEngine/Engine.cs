@@ -154,7 +154,7 @@ namespace UnityEngine
 		internal static void Unload(string name)
 		{
 			var scene = loadedScenes.FirstOrDefault(s => s.name == name);
-			if (scene == null) return;
+			if (scene == null) throw new ArgumentException("Scene to unload is invalid");
 			loadedScenes.Remove(scene);
 			foreach (var g in objects.Where(g => g.transform.parent == null && g.scene == scene).ToList())
 				DestroyNow(g);

@@ -151,7 +151,6 @@ namespace UnityEngine.SceneManagement
 
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
-			if (!Engine.LoadedSceneNames.Contains(sceneName)) throw new System.ArgumentException("Scene to unload is invalid");
 			Engine.Unload(sceneName);
 			return new AsyncOperation { progress = 1, isDone = true };
 		}
