@@ -124,7 +124,7 @@ public class Inventory: MonoBehaviour
             weight += items[i].weight * items[i].count; // подсчёт веса всех вещей * их количество
         }
 
-        itemsCount = (items.Length);
+        itemsCount = items.Length;
     }
 
     private void ScanForMerchant()

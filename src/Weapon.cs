@@ -262,22 +262,19 @@ public class Weapon : MonoBehaviour {
 		   
 		   if(Input.GetKeyDown(fireModeSwitchKey)){
 		   
-        FireMode single = FireMode.single;
-        FireMode auto_fire = FireMode.auto;
-        
-		   if(fireMode == single){
+		   if(fireMode == FireMode.single){
 		   
 		   if(canAutoFire){
 		   
-		   fireMode = auto_fire;
+		   fireMode = FireMode.auto;
 		   
 		   }
 		   
-		   }else if(fireMode == auto_fire){
+		   }else if(fireMode == FireMode.auto){
 		   
 		   if(canSemiFire){
 		   
-		   fireMode = single;
+		   fireMode = FireMode.single;
 		   
 		   }
 		   
@@ -756,21 +753,21 @@ public class Weapon : MonoBehaviour {
 		     public void Save(){
      
      // Save Ammo Because when loading a level, the Ammo will be the bigger number
-     PlayerPrefs.SetInt("CurrentAmmo" + (name), currentAmmo);
-	 PlayerPrefs.SetInt("MaxAmmo" + (name), maxAmmo);
-     PlayerPrefs.SetInt("AmmoInInventory" + (name), ammoInInventory);
+     PlayerPrefs.SetInt("CurrentAmmo" + name, currentAmmo);
+	 PlayerPrefs.SetInt("MaxAmmo" + name, maxAmmo);
+     PlayerPrefs.SetInt("AmmoInInventory" + name, ammoInInventory);
      
      }
      
      public void Load(){
      
      // Load the data from the last scene
-     if(PlayerPrefs.HasKey("CurrentAmmo" + (name))){
+     if(PlayerPrefs.HasKey("CurrentAmmo" + name)){
       
       // Get Ammo
-      currentAmmo = PlayerPrefs.GetInt("CurrentAmmo" + (name));
-      maxAmmo = PlayerPrefs.GetInt("MaxAmmo" + (name));
-      ammoInInventory = PlayerPrefs.GetInt("AmmoInInventory" + (name));
+      currentAmmo = PlayerPrefs.GetInt("CurrentAmmo" + name);
+      maxAmmo = PlayerPrefs.GetInt("MaxAmmo" + name);
+      ammoInInventory = PlayerPrefs.GetInt("AmmoInInventory" + name);
       
       }
      

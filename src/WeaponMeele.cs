@@ -106,7 +106,7 @@ public class WeaponMeele : MonoBehaviour{
 				//Create blood particle
 				if(bloodParticle){
 					//Instantiate blood particle
-					GameObject blood = Instantiate(bloodParticle, rayHit.point, Quaternion.Euler(90+bulletHolePos2.x, bulletHolePos2.y, bulletHolePos2.z)) as GameObject;
+					GameObject blood = Instantiate(bloodParticle, rayHit.point, Quaternion.Euler(90+bulletHolePos2.x, bulletHolePos2.y, bulletHolePos2.z));
 
 					//Delete blood after 7 seconds
 					Destroy(blood, 7);

@@ -80,7 +80,7 @@ public class InputManager : MonoBehaviour
 
 				// The use button shows when a 3-unit ray from the screen centre hits the usable
 				// layer, or inside a ladder trigger.
-				RaycastHit[] hits = Physics.RaycastAll (Camera.main.ScreenPointToRay (new Vector3 (Screen.width * 0.5f, Screen.height * 0.5f, 0)), 3, (int)usableLayer);
+				RaycastHit[] hits = Physics.RaycastAll (Camera.main.ScreenPointToRay (new Vector3 (Screen.width * 0.5f, Screen.height * 0.5f, 0)), 3, usableLayer);
 				if (hits.Length > 0) 
 				{
 					if (!useButtonObj.activeSelf)
