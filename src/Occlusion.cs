@@ -8,17 +8,17 @@ using System.Collections;
 [ExecuteInEditMode]
 public class Occlusion : MonoBehaviour {
 	
-	private Transform myTransform;
+	private Transform childTransform;
 	private Transform cameraTransform;
-	private GameObject myGameObject;
+	private GameObject childObject;
 	private RaycastHit hit;
 	private Bounds bounds;
 
 	void Awake(){
 		// The first child must exist and carry a MeshRenderer, because the visibility test reads
 		// that renderer's bounds.
-		myTransform = transform.GetChild (0);
-		myGameObject = myTransform.gameObject;
+		childTransform = transform.GetChild (0);
+		childObject = childTransform.gameObject;
 		if (Camera.main)
 			cameraTransform = Camera.main.transform;
 	}
@@ -30,8 +30,8 @@ public class Occlusion : MonoBehaviour {
 
 		// A hidden child's renderer has empty bounds, so the test keeps the last bounds it had while
 		// shown.
-		if (myGameObject.activeSelf)
-			bounds = myGameObject.GetComponent<MeshRenderer>().bounds;
+		if (childObject.activeSelf)
+			bounds = childObject.GetComponent<MeshRenderer>().bounds;
 		var planes = GeometryUtility.CalculateFrustumPlanes(Camera.main);
 		if (GeometryUtility.TestPlanesAABB(planes, bounds)) {
 			return true;
@@ -62,14 +62,14 @@ public class Occlusion : MonoBehaviour {
 			}
 
 			if (checkVisible()) {
-				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], 2)){
-					if(myGameObject.activeSelf == false)
-						myGameObject.SetActive(true);
+				if((childTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], 2)){
+					if(childObject.activeSelf == false)
+						childObject.SetActive(true);
 				} else {
-					myGameObject.SetActive(false);
+					childObject.SetActive(false);
 				}
-			} else if (myGameObject.activeSelf ==  true) {
-				myGameObject.SetActive(false);
+			} else if (childObject.activeSelf ==  true) {
+				childObject.SetActive(false);
 			}
 
 			yield return new WaitForSeconds (.2f);

@@ -10,13 +10,13 @@ public class OcclusionForCollider : MonoBehaviour {
 	
 	private Transform myTransform;
 	private Transform cameraTransform;
-	private GameObject myGameObject;
+	private GameObject childObject;
 	private RaycastHit hit;
 
 	void Awake(){
 		myTransform = transform;
 		// This is the child that gets toggled. The parent must hold the Collider.
-		myGameObject = myTransform.GetChild (0).gameObject;
+		childObject = myTransform.GetChild (0).gameObject;
 		if (Camera.main)
 			cameraTransform = Camera.main.transform;
 	}
@@ -57,13 +57,13 @@ public class OcclusionForCollider : MonoBehaviour {
 
 			if (checkVisible()) {
 				if((myTransform.position-cameraTransform.position).sqrMagnitude <= Mathf.Pow(LODSettings.lodDistances[1], 2)){
-					if(myGameObject.activeSelf == false)
-						myGameObject.SetActive(true);
+					if(childObject.activeSelf == false)
+						childObject.SetActive(true);
 				} else {
-					myGameObject.SetActive(false);
+					childObject.SetActive(false);
 				}
-			} else if (myGameObject.activeSelf ==  true) {
-				myGameObject.SetActive(false);
+			} else if (childObject.activeSelf ==  true) {
+				childObject.SetActive(false);
 			}
 			
 			yield return new WaitForSeconds (.2f);

@@ -644,11 +644,11 @@ public class Weapon : MonoBehaviour {
 			
 			 if(untaggedParticle){
 				
-				Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
+				Vector3 particleRotation = Quaternion.LookRotation(hit.normal).eulerAngles;
 				
-				Transform groundParticleHole = Instantiate(untaggedParticle, hit.point, Quaternion.Euler(particlePos.x + 90, particlePos.y, particlePos.z));
+				Transform untaggedParticleHole = Instantiate(untaggedParticle, hit.point, Quaternion.Euler(particleRotation.x + 90, particleRotation.y, particleRotation.z));
 				
-				Destroy(groundParticleHole.gameObject, 7);
+				Destroy(untaggedParticleHole.gameObject, 7);
 				
 				}
 			
@@ -658,11 +658,11 @@ public class Weapon : MonoBehaviour {
 			
 			 if(concreteParticle){
 				
-				Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
+				Vector3 particleRotation = Quaternion.LookRotation(hit.normal).eulerAngles;
 				
-				Transform groundParticleHole = Instantiate(concreteParticle, hit.point, Quaternion.Euler(particlePos.x + 90, particlePos.y, particlePos.z));
+				Transform concreteParticleHole = Instantiate(concreteParticle, hit.point, Quaternion.Euler(particleRotation.x + 90, particleRotation.y, particleRotation.z));
 				
-				Destroy(groundParticleHole.gameObject, 7);
+				Destroy(concreteParticleHole.gameObject, 7);
 				
 				}
 			
@@ -672,11 +672,11 @@ public class Weapon : MonoBehaviour {
 			
 			 if(concreteParticle){
 				
-				Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
+				Vector3 particleRotation = Quaternion.LookRotation(hit.normal).eulerAngles;
 				
-				Transform groundParticleHole = Instantiate(concreteParticle, hit.point, Quaternion.Euler(particlePos.x + 90, particlePos.y, particlePos.z));
+				Transform concreteParticleHole = Instantiate(concreteParticle, hit.point, Quaternion.Euler(particleRotation.x + 90, particleRotation.y, particleRotation.z));
 				
-				Destroy(groundParticleHole.gameObject, 7);
+				Destroy(concreteParticleHole.gameObject, 7);
 				
 				}
 			
@@ -686,11 +686,11 @@ public class Weapon : MonoBehaviour {
 			
 			 if(woodParticle){
 				
-				Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
+				Vector3 particleRotation = Quaternion.LookRotation(hit.normal).eulerAngles;
 				
-				Transform groundParticleHole = Instantiate(woodParticle, hit.point, Quaternion.Euler(particlePos.x + 90, particlePos.y, particlePos.z));
+				Transform woodParticleHole = Instantiate(woodParticle, hit.point, Quaternion.Euler(particleRotation.x + 90, particleRotation.y, particleRotation.z));
 				
-				Destroy(groundParticleHole.gameObject, 7);
+				Destroy(woodParticleHole.gameObject, 7);
 				
 				}
 			
@@ -700,9 +700,9 @@ public class Weapon : MonoBehaviour {
 			
 			 if(groundParticle){
 				
-				Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
+				Vector3 particleRotation = Quaternion.LookRotation(hit.normal).eulerAngles;
 				
-				Transform groundParticleHole = Instantiate(groundParticle, hit.point, Quaternion.Euler(particlePos.x + 90, particlePos.y, particlePos.z));
+				Transform groundParticleHole = Instantiate(groundParticle, hit.point, Quaternion.Euler(particleRotation.x + 90, particleRotation.y, particleRotation.z));
 				
 				Destroy(groundParticleHole.gameObject, 7);
 				
@@ -715,9 +715,9 @@ public class Weapon : MonoBehaviour {
 		//Ground
 		 if(metalParticle){
 		 
-		Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
+		Vector3 particleRotation = Quaternion.LookRotation(hit.normal).eulerAngles;
 		
-		Transform metalParticleHole = Instantiate(metalParticle, hit.point, Quaternion.Euler(particlePos.x + 90, particlePos.y, particlePos.z));
+		Transform metalParticleHole = Instantiate(metalParticle, hit.point, Quaternion.Euler(particleRotation.x + 90, particleRotation.y, particleRotation.z));
 		
 		Destroy(metalParticleHole.gameObject, 7);
 		
@@ -732,11 +732,11 @@ public class Weapon : MonoBehaviour {
          if(((1 << hit.transform.gameObject.layer) & mask) == 0){
 		 
 		//Blood effect
-		Vector3 particlePos = Quaternion.LookRotation(hit.normal).eulerAngles;
+		Vector3 particleRotation = Quaternion.LookRotation(hit.normal).eulerAngles;
 		
-		Transform bloodPrefab = Instantiate(bloodParticle, hit.point, Quaternion.Euler(particlePos.x + 90, particlePos.y, particlePos.z));
+		Transform blood = Instantiate(bloodParticle, hit.point, Quaternion.Euler(particleRotation.x + 90, particleRotation.y, particleRotation.z));
 		
-		Destroy(bloodPrefab.gameObject, 7);
+		Destroy(blood.gameObject, 7);
 		
         }
 		 }

@@ -156,7 +156,7 @@ public class WeaponManager : MonoBehaviour{
 	}
 	
 	//Wait a moment before selecting the weapon
-	private IEnumerator Putaway(GameObject index){
+	private IEnumerator Putaway(GameObject weapon){
 		// switching stays true until SelectWeapon runs unhidden; if hidden, it is never reset here
 		// and Update blocks further switches until Unhide selects again.
 		switching = true;
@@ -167,17 +167,17 @@ public class WeaponManager : MonoBehaviour{
 		// and switching stays true.
 		if(transform.childCount > 1){
 			if(curWeapon){
-				SelectWeapon(index);
+				SelectWeapon(weapon);
 			}
 		}
 	}
 
 	//Select the current weapon
-	private void SelectWeapon(GameObject index){
+	private void SelectWeapon(GameObject weapon){
 
 
-		// Assumes index is not null; a null weapon throws on GetComponent below.
-		curWeapon = index;
+		// Assumes weapon is not null; a null one throws on GetComponent below.
+		curWeapon = weapon;
 
 		if(curWeapon.GetComponent<Animation>() != null){
 			if(curWeapon.GetComponent<Animation>().clip.name == animDraw){
@@ -191,7 +191,7 @@ public class WeaponManager : MonoBehaviour{
 
 		if(!hidden){
 
-			index.SetActive(true);
+			weapon.SetActive(true);
 
 			if(curWeapon.GetComponent<AudioSource>() != null){
 				curWeapon.GetComponent<AudioSource>().clip = soundDraw;

@@ -101,12 +101,12 @@ public class WeaponMeele : MonoBehaviour{
 				rayHit.collider.SendMessageUpwards("ApplyDamage",damage, SendMessageOptions.DontRequireReceiver);
 
 				//Set the rotation normal to the surface
-				Vector3 bulletHolePos2 = Quaternion.LookRotation(rayHit.normal).eulerAngles;
+				Vector3 particleRotation = Quaternion.LookRotation(rayHit.normal).eulerAngles;
 
 				//Create blood particle
 				if(bloodParticle){
 					//Instantiate blood particle
-					GameObject blood = Instantiate(bloodParticle, rayHit.point, Quaternion.Euler(90+bulletHolePos2.x, bulletHolePos2.y, bulletHolePos2.z));
+					GameObject blood = Instantiate(bloodParticle, rayHit.point, Quaternion.Euler(90+particleRotation.x, particleRotation.y, particleRotation.z));
 
 					//Delete blood after 7 seconds
 					Destroy(blood, 7);
