@@ -14,7 +14,7 @@ public class MeeleAttackBehaviour : AIPath
 
 	public float animationSpeed = 0.2f; //скорость проигрывания анимации
 
-	Transform pl; //это Transform
+	Transform player; //это Transform
 
 	int currentPoint; //номер позиции патрулирования
 
@@ -28,7 +28,7 @@ public class MeeleAttackBehaviour : AIPath
 	{
 		ambient = FindObjectOfType<AmbientManager> (); //устанавливаем AmbientManager.cs
 
-        pl = GameObject.FindGameObjectWithTag("Player").transform;
+        player = GameObject.FindGameObjectWithTag("Player").transform;
 
         // Layer order decides priority: attack (10) overrides walk (5), and walk overrides idle
         // (1).
@@ -63,13 +63,13 @@ public class MeeleAttackBehaviour : AIPath
 
 	// Enemies more than 100 units from the player destroy themselves, and OnDestroy then resets a
 	// fight ambient.
-	if (Vector3.Distance (pl.position, transform.position)>100)//100
+	if (Vector3.Distance (player.position, transform.position)>100)//100
 	{
 		Destroy(gameObject);
 	}
 		// Chasing starts only inside 30 units; beyond that the target is cleared.
-		if (Vector3.Distance (pl.position, transform.position) < 30) {
-			target = pl;
+		if (Vector3.Distance (player.position, transform.position) < 30) {
+			target = player;
 		} else {
 			target = null;
 		}
@@ -78,7 +78,7 @@ public class MeeleAttackBehaviour : AIPath
 
 			RaycastHit hit; //делаем попадание при рейкасте
 
-			if (Physics.Linecast (transform.position, pl.position, out hit)) { //если есть линия видимости
+			if (Physics.Linecast (transform.position, player.position, out hit)) { //если есть линия видимости
 
 				// Sight counts only when the first hit is the player or another enemy; any other
 				// collider in between blocks it.

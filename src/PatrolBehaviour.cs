@@ -97,13 +97,13 @@ public class PatrolBehaviour : AIPath { //наследуемся от AIPath.cs
 		if (random) //если random равен true
         {
 			
-			int tempNumber = currentPoint; //создаем временный индекс
+			int previousPoint = currentPoint; //создаем временный индекс
 			
 			currentPoint = Random.Range (0, patrolPoints.Length); //рандомим переход
 			
 			// Picks again until the point differs; a single point is allowed to repeat so the
 			// recursion ends.
-			if (currentPoint == tempNumber && patrolPoints.Length > 1) { //если совпадают
+			if (currentPoint == previousPoint && patrolPoints.Length > 1) { //если совпадают
 				SetTarget (); //устанавливаем цель заново
 			} 
 			

@@ -4,7 +4,7 @@ public class RangeAttackBehaviour : AIPath { //наследуемся от AIPat
      
 	public Animator animator; //это аниматор
 
-	Transform pl; //это Transform для игрока
+	Transform player; //это Transform для игрока
 	float animspeed; //скорость проигрывания анимации
 
 	Locomotion locomotion;
@@ -19,7 +19,7 @@ public class RangeAttackBehaviour : AIPath { //наследуемся от AIPat
 
 		ambient = FindObjectOfType<AmbientManager> (); //устанавливаем AmbientManager.cs
 
-        pl = GameObject.FindGameObjectWithTag("Player").transform;
+        player = GameObject.FindGameObjectWithTag("Player").transform;
 
 
         // Falls back to an Animator on the same object when none is assigned.
@@ -37,13 +37,13 @@ public class RangeAttackBehaviour : AIPath { //наследуемся от AIPat
 	{
 
 		// Same limits as the melee enemy: destroyed beyond 100 units, chasing inside 30.
-		if (Vector3.Distance (pl.position, transform.position)>100)
+		if (Vector3.Distance (player.position, transform.position)>100)
 		{
 			Destroy(gameObject);
 		}
 
-		if (Vector3.Distance (pl.position, transform.position) < 30) {
-			target = pl;
+		if (Vector3.Distance (player.position, transform.position) < 30) {
+			target = player;
 		} else {
 			target = null;
 		}
@@ -52,7 +52,7 @@ public class RangeAttackBehaviour : AIPath { //наследуемся от AIPat
 
 			RaycastHit hit; //делаем попадание при рейкасте
 
-			if (Physics.Linecast(transform.position, pl.position, out hit)){ //если есть линия видимости
+			if (Physics.Linecast(transform.position, player.position, out hit)){ //если есть линия видимости
 				if(hit.collider.tag != "Enemy" && hit.collider.tag != "Player"){ //если тэг к которому мы обратились в коллайдере, с которым пересеклась линия видимости, не равен тэгу Enemy
 					rendered = false; //то не видно, что мы в поле видимости
 				}else{ //иначе

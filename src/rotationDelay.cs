@@ -4,7 +4,7 @@ public class RotationDelay : MonoBehaviour
 {
 	Vector3 def;//начальное положение
 	Vector3 final;//конечное положение
-	Quaternion target,target2;
+	Quaternion target,tiltGunTarget;
 
 
 
@@ -45,8 +45,8 @@ public class RotationDelay : MonoBehaviour
 
 		if (useRotation) 
 		{
-			target2 = Quaternion.Euler (0, 0, tiltGun);
-			transform.localRotation = Quaternion.Slerp (transform.localRotation, target2, Time.deltaTime * smoothGun);
+			tiltGunTarget = Quaternion.Euler (0, 0, tiltGun);
+			transform.localRotation = Quaternion.Slerp (transform.localRotation, tiltGunTarget, Time.deltaTime * smoothGun);
 
 			if (inverse) {
 				tiltAroundZ = (-InputManager.look.x * Settings.sensetivity) * tiltAngle;
